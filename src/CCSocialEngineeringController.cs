@@ -1,3 +1,4 @@
+using MoreMountains.Tools;
 using PrileRel.Cybercity;
 using PrileRel.Cybercity.Minigame;
 using TMPro;

@@ -137,15 +137,15 @@ namespace PrileRel.Cybercity
         {
             switch (ccEvent.EventType)
             {
-                case CCEventTypes.PlayerDeath:
+                case CCEventType.PlayerDeath:
                     break;
-                case CCEventTypes.LevelStart:
+                case CCEventType.LevelStart:
                     break;
-                case CCEventTypes.LevelComplete:
+                case CCEventType.LevelComplete:
                     break;
-                case CCEventTypes.GamePause:
+                case CCEventType.GamePause:
                     break;
-                case CCEventTypes.GameResume:
+                case CCEventType.GameResume:
                     break;
                 default:
                     break;
@@ -156,11 +156,11 @@ namespace PrileRel.Cybercity
         {
             switch (ccLevelEvent.EventType)
             {
-                case CCLevelEventTypes.LevelLoadStart:
+                case CCLevelEventType.LevelLoadStart:
                     break;
-                case CCLevelEventTypes.LevelLoadEnd:
+                case CCLevelEventType.LevelLoadEnd:
                     break;
-                case CCLevelEventTypes.LevelTransition:
+                case CCLevelEventType.LevelTransition:
                     break;
                 default:
                     break;
@@ -171,19 +171,19 @@ namespace PrileRel.Cybercity
         {
             switch (ccCameraEvent.EventType)
             {
-                case CCCameraEventTypes.VirtualCameraEnable:
+                case CCCameraEventType.VirtualCameraEnable:
                     break;
-                case CCCameraEventTypes.VirtualCameraDisable:
+                case CCCameraEventType.VirtualCameraDisable:
                     break;
-                case CCCameraEventTypes.CameraBoundingBoxEnable:
+                case CCCameraEventType.CameraBoundingBoxEnable:
                     break;
-                case CCCameraEventTypes.CameraBoundinhgBoxesDisable:
+                case CCCameraEventType.CameraBoundinhgBoxesDisable:
                     break;
-                case CCCameraEventTypes.CameraBoundinhgBoxesLevelClear:
+                case CCCameraEventType.CameraBoundinhgBoxesLevelClear:
                     break;
-                case CCCameraEventTypes.CameraCutSceneEnable:
+                case CCCameraEventType.CameraCutSceneEnable:
                     break;
-                case CCCameraEventTypes.CameraCutSceneDisable:
+                case CCCameraEventType.CameraCutSceneDisable:
                     break;
                 default:
                     break;
@@ -194,17 +194,17 @@ namespace PrileRel.Cybercity
         {
             switch (ccQuestEvent.EventType)
             {
-                case CCQuestEventTypes.QuestAdded:
+                case CCQuestEventType.QuestAdded:
                     break;
-                case CCQuestEventTypes.QuestStarted:
+                case CCQuestEventType.QuestStarted:
                     break;
-                case CCQuestEventTypes.QuestSucceeded:
+                case CCQuestEventType.QuestSucceeded:
                     break;
-                case CCQuestEventTypes.QuestFailed:
+                case CCQuestEventType.QuestFailed:
                     break;
-                case CCQuestEventTypes.QuestDropped:
+                case CCQuestEventType.QuestDropped:
                     break;
-                case CCQuestEventTypes.QuestAlreadyCompleted:
+                case CCQuestEventType.QuestAlreadyCompleted:
                     break;
                 default:
                     break;

@@ -255,7 +255,7 @@ namespace PrileRel.Cybercity
         {
             switch (cCTimeAttackEvent.EventType)
             {
-                case CCTimeAttackEventType.Increase:
+                case CCTimeAttackEventType.Add:
                     // Extends the running round by Seconds and every later round by MaxSeconds.
                     _timer += cCTimeAttackEvent.Seconds;
                     startTimer += cCTimeAttackEvent.MaxSeconds;

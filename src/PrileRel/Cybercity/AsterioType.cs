@@ -1,0 +1,6 @@
+namespace PrileRel.Cybercity {
+  public enum AsterioType {
+    Normal,
+    Big,
+  }
+}

@@ -1,0 +1,39 @@
+using MoreMountains.Tools;
+using UnityEngine;
+
+namespace PrileRel.Cybercity
+{
+    /// <summary>
+    /// The HUD's owner: the player's life display and the messages shown on the HUD.
+    /// </summary>
+    public class CCGUIManager : Singleton<CCGUIManager>
+    {
+        public CCLifeCharacter lifeCharacter;
+        [SerializeField] private CCMessageFloatingBox floatingBoxPrefab;
+        [SerializeField] private Transform messageAnchor;
+
+        /// <summary>
+        /// Shows a message at the HUD's message place.
+        /// </summary>
+        public void SetMessage(string message)
+        {
+            ShowBox(message, messageAnchor.position);
+        }
+
+        /// <summary>
+        /// Shows a floating message over an object of the level.
+        /// </summary>
+        public void SetFloatingMessage(string message, GameObject target)
+        {
+            ShowBox(message, target.transform.position);
+        }
+
+        private void ShowBox(string message, Vector3 position)
+        {
+            CCMessageFloatingBox box = Instantiate(floatingBoxPrefab, messageAnchor);
+            box.transform.position = position;
+            box.ShowMessage(message);
+            Debug.Log("[message] " + message);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace PrileRel.Cybercity.Events {
+  public enum CCCyberbookEventType {
+    Select,
+  }
+}

@@ -1,0 +1,7 @@
+namespace PrileRel.Cybercity.Events {
+  public enum CCDragAndDropMessageType {
+    DropOk,
+    DropError,
+    NoDrop,
+  }
+}

@@ -1,0 +1,7 @@
+namespace PrileRel.Cybercity.Events {
+  public enum CCDragEventType {
+    BeginDrag,
+    OnDrag,
+    EndDrag,
+  }
+}

@@ -1,0 +1,6 @@
+namespace PrileRel.Cybercity.Events {
+  public enum CCKitEventType {
+    Activate,
+    Deactivate,
+  }
+}

@@ -1,0 +1,8 @@
+namespace PrileRel.Cybercity.Events {
+  public enum CCTimerType {
+    Start,
+    Pause,
+    Resume,
+    Stop,
+  }
+}

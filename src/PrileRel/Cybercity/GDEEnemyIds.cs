@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PrileRel.Cybercity {
+  public class GDEEnemyIds {
+    /// <summary>
+    /// 5 ids, the enemies of gde_data; bosses are listed in GDEBossIds.
+    /// </summary>
+    public static readonly string[] List = {"robot_guard", "robot_drone", "spambot", "thug", "cracker"};
+  }
+}
