@@ -1,5 +1,4 @@
 // Scene `timer`: a challenge timer started by a button, a player and a +5 s time-attack pickup.
-using MoreMountains.CorgiEngine;
 using PrileRel.Cybercity;
 using TMPro;
 using UnityEngine;
@@ -28,18 +27,6 @@ namespace Example
             var pickup = Go("TimeAttack", null, 3, 0);
             pickup.Box(1, 1);
             pickup.Add<CCTimeAttack>(p => p.Set("secondsToAdd", 5).Set("maxSecondsToAdd", 2).Set("incrementMaxTime", true).Set("textSeconds", secondsPrefab.GetComponent<TextMeshPro>()));
-        }
-
-        /// <summary>A player Character with a box collider, tagged Player.</summary>
-        static GameObject Player(float x, float y)
-        {
-            var p = Go("Player", null, x, y);
-            p.tag = "Player";
-            p.layer = LayerMask.NameToLayer(C.LAYER_PLAYER);
-            p.Box(1, 2, false);
-            p.Add<Rigidbody2D>();
-            p.Add<Character>(c => c.CharacterType = Character.CharacterTypes.Player);
-            return p;
         }
     }
 }
