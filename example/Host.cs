@@ -49,7 +49,7 @@ namespace Example
         }
 
         /// <summary>Scenes the game loads by name that stand for engine scenes (not written): registered empty.</summary>
-        public static readonly List<string> EmptyScenes = new List<string>();
+        public static readonly List<string> EmptyScenes = new List<string> { "GUI_District_1" };
 
         public static void Execute(string line)
         {
@@ -245,7 +245,7 @@ namespace Example
                 var t = c.GetType();
                 if (Describers.TryGetValue(t, out var d) || (d = Describers.FirstOrDefault(kv => kv.Key.IsAssignableFrom(t)).Value) != null) { var s = d(c); if (!string.IsNullOrEmpty(s)) bits.Add(s); }
                 var text = t.GetProperty("text", typeof(string));
-                if (text != null && (!(c is Behaviour tb) || tb.enabled)) bits.Add($"text=\"{text.GetValue(c)}\"");
+                if (text != null && (!(c is Behaviour tb) || tb.enabled)) bits.Add($"text=\"{text.GetValue(c)}\"" + (c is Graphic tg && tg.color != Color.white ? $" color={tg.color}" : ""));
                 switch (c)
                 {
                     case SpriteRenderer sr: bits.Add($"sprite={(sr.sprite ? sr.sprite.name : "none")}{(sr.color != Color.white ? " color=" + sr.color : "")}{(sr.enabled ? "" : " (hidden)")}"); break;

@@ -70,9 +70,7 @@ namespace PrileRel.Cybercity {
 				cameraData.targets = listTargets.ToArray();
 			}
 
-			// Only a null array is rejected: a tag with no matching objects yields an empty array
-			// and passes.
-			if (cameraData.targets == null) {
+			if (cameraData.targets == null || cameraData.targets.Length == 0) {
 				throw new CCException("No target set for Camera Target Group.");
 			}
 

@@ -30,8 +30,7 @@ namespace PrileRel.Cybercity
 
         private void ShowBox(string message, Vector3 position)
         {
-            CCMessageFloatingBox box = Instantiate(floatingBoxPrefab, messageAnchor);
-            box.transform.position = position;
+            CCMessageFloatingBox box = Instantiate(floatingBoxPrefab, position, Quaternion.identity, messageAnchor);
             box.ShowMessage(message);
             Debug.Log("[message] " + message);
         }

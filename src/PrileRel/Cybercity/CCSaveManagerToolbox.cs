@@ -1140,7 +1140,7 @@ namespace PrileRel.Cybercity
                 return false;
             }
 
-            if (_bytecoin.HasValue && GetUpgradeCostKitItem(itemId) > _bytecoin.Value)
+            if (GetUpgradeCostKitItem(itemId) > bytecoin)
             {
                 Debug.LogError("not enough money for kit " + itemId);
                 return false;

@@ -42,8 +42,8 @@ namespace PrileRel.Cybercity
         }
 
         /// <summary>
-        /// The ammo a pickup of this ammo item starts with: its authored quantity, less what the inventory already holds
-        /// beyond its stack.
+        /// The ammo a pickup of this ammo item starts with: the item's own Quantity, cut to the room its MaximumStack
+        /// leaves beside what the inventory already holds.
         /// </summary>
         public int FindStartingAmmoFoWeapon(InventoryItem ammo)
         {

@@ -151,9 +151,9 @@ namespace PrileRel.Cybercity
                     return false;
                 }
 
-                // Weapon pickup is refused unless the inventory is exactly CCWeaponInventory and
-                // reports MaxWeaponReached as true.
-                if (_targetInventory.GetType() == typeof(CCWeaponInventory) && !(_targetInventory as CCWeaponInventory).MaxWeaponReached())
+                // Weapon pickup is refused when the inventory is exactly CCWeaponInventory and has
+                // no free slot left (MaxWeaponReached).
+                if (_targetInventory.GetType() == typeof(CCWeaponInventory) && (_targetInventory as CCWeaponInventory).MaxWeaponReached())
                 {
                     return false;
                 }
