@@ -46,6 +46,7 @@ namespace Example
             HookEvents();
             UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
             Engine.FlushSceneLoads();
+            Engine.Step(); // Unity runs the first frame (Start, Update) before the player can act
         }
 
         /// <summary>Scenes the game loads by name that stand for engine scenes (not written): registered empty.</summary>
@@ -66,7 +67,7 @@ namespace Example
                     case "move": Find(p[1], false).transform.position = new Vector3(F(p[2]), F(p[3]), Find(p[1], false).transform.position.z); Engine.Step(); break;
                     case "drag": Drag(p[1], new Vector3(F(p[2]), F(p[3]))); break;
                     case "call": Call(p[1], p[2], p.Skip(3).ToArray()); break;
-                    case "load": UnityEngine.SceneManagement.SceneManager.LoadScene(p[1]); Engine.FlushSceneLoads(); break;
+                    case "load": UnityEngine.SceneManagement.SceneManager.LoadScene(p[1]); Engine.FlushSceneLoads(); Engine.Step(); break;
                     case "show": Console.Write(Show(p.Length > 1 ? p[1] : null)); break;
                     case "seed": UnityEngine.Random.InitState(int.Parse(p[1], Inv)); break;
                     default: Console.WriteLine($"unknown command: {p[0]}"); break;

@@ -116,7 +116,7 @@ public class CCCircuitFixerController : PrileRel.Cybercity.Minigame.CCAbstractMi
 	/// Scores only a success, as whole remaining seconds times the multiplier: 12.7 s left with
 	/// multiplier 5 gives 60.
 	/// </summary>
-	public int Score => succes ? Mathf.FloorToInt(CurrentTime) * scoreMultiplier : 0;
+	public int Score => succes ? Mathf.FloorToInt(Mathf.Max(CurrentTime, 0f)) * scoreMultiplier : 0;
 
 	[SerializeField] UnityEvent startEvent;
 

@@ -232,7 +232,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
             return;
         }
 
-        playing = !playing;
+        playing = false;
         Controller.ResetTiles();
     }
     

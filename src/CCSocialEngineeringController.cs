@@ -146,6 +146,7 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
 
     private void showEndPanel()
     {
+        playing = false;
         uiController.ShowEndPanel(success);
     }
 

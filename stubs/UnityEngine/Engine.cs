@@ -366,7 +366,8 @@ namespace UnityEngine
         static bool stepping;
         internal static void QueueLoad(Action a) { pendingLoads.Add(a); }
         static void RunPendingSceneLoads() { var l = pendingLoads.ToList(); pendingLoads.Clear(); foreach (var a in l) a(); }
-        public static void FlushSceneLoads() => RunPendingSceneLoads();
+        /// <summary>Loads the queued scenes and starts their objects, as Unity does before the first frame takes input.</summary>
+        public static void FlushSceneLoads() { RunPendingSceneLoads(); RunStarts(); }
         internal static SceneData BuildScene(string name, bool single)
         {
             if (!SceneBuilders.TryGetValue(name, out var build)) throw new ArgumentException($"Scene '{name}' couldn't be loaded because it has not been added to the build settings");
