@@ -50,7 +50,7 @@ namespace Example
         }
 
         /// <summary>Scenes the game loads by name that stand for engine scenes (not written): registered empty.</summary>
-        public static readonly List<string> EmptyScenes = new List<string> { "GUI_District_1" };
+        public static readonly List<string> EmptyScenes = new List<string> { "GUI_District_1", "GUI_District_2", "GUI_District_3", "GUI_District_4", "GUI_Popup_LevelRecap", "Z1Q2" };
 
         public static void Execute(string line)
         {

@@ -551,6 +551,7 @@ namespace MoreMountains.CorgiEngine
             var source = host.AddComponent<AudioSource>();
             source.clip = sfx; source.volume = SfxVolume; source.loop = loop;
             source.Play();
+            Debug.Log("[sound] " + sfx.name + (loop ? " (loop)" : ""));
             if (!loop) Destroy(host, sfx.length);
             return source;
         }

@@ -390,7 +390,7 @@ namespace UnityEngine
         }
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -5)
         {
-            var d = direction.normalized; if (d == Vector2.zero) d = Vector2.right;
+            var d = direction.normalized; if (d == Vector2.zero) return LinecastAll(origin, origin, layerMask);   // a zero direction finds what lies at the origin
             var r = new List<RaycastHit2D>();
             foreach (var c in Colliders(layerMask))
             {

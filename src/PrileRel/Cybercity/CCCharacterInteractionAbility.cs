@@ -11,6 +11,12 @@ namespace PrileRel.Cybercity
         protected CCCharacterStates.InteractionConditions _interactionConditionType;
         protected string _animatorParameter;
 
+        protected override void Initialization()
+        {
+            base.Initialization();
+            if (_character != null && !_character._animatorParameters.Contains(_animatorParameter)) _character._animatorParameters.Add(_animatorParameter);
+        }
+
         public override void UpdateAnimator()
         {
             if (_ccCharacter == null || _ccCharacter.InteractionConditionState == null) return;

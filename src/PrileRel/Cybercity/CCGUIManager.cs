@@ -1,3 +1,4 @@
+using MoreMountains.InventoryEngine;
 using MoreMountains.Tools;
 using UnityEngine;
 
@@ -11,6 +12,17 @@ namespace PrileRel.Cybercity
         public CCLifeCharacter lifeCharacter;
         [SerializeField] private CCMessageFloatingBox floatingBoxPrefab;
         [SerializeField] private Transform messageAnchor;
+
+        protected virtual void OnEnable() { ItemInGame.UseItem += UseInventoryItem; }
+        protected virtual void OnDisable() { ItemInGame.UseItem -= UseInventoryItem; }
+
+        /// <summary>
+        /// A HUD item handed on (e.g. dropped on its zone) is used in its own inventory, which raises ItemUsed.
+        /// </summary>
+        private void UseInventoryItem(InventoryItem item)
+        {
+            Inventory.FindInventory(item.TargetInventoryName).UseItem(item);
+        }
 
         /// <summary>
         /// Shows a message at the HUD's message place.

@@ -20,6 +20,15 @@ namespace PrileRel.Cybercity
             if (bytecoinsEvent.EventType == CCBytecoinsEventType.Add) PersistentSingleton<CCSaveManagerToolbox>.Instance.AddBytecoin(bytecoinsEvent.Bytecoins);
         }
 
+        /// <summary>
+        /// Leaves the level for another one, through the game's loading screen.
+        /// </summary>
+        public override void GotoLevel(string levelName)
+        {
+            MMEventManager.TriggerEvent(new CorgiEngineEvent(CorgiEngineEventTypes.LevelEnd));
+            PrileRel.Cybercity.Tools.CCLoadingSceneManager.LoadSceneSingle(levelName);
+        }
+
         protected override void OnEnable() { base.OnEnable(); this.MMEventStartListening<CCBytecoinsEvent>(); }
         protected override void OnDisable() { base.OnDisable(); this.MMEventStopListening<CCBytecoinsEvent>(); }
     }

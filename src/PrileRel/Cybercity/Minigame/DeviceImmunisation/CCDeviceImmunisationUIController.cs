@@ -200,6 +200,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
         {
             CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
 
+            showingEndPanel = false;
             Controller.Restart();
         }
 		#endregion Non-Serialized Methods
