@@ -36,6 +36,7 @@ namespace Tests
             Assert.Contains("DialogStoryEnd DialogId=DiaZ1Q1_02", o);
             Assert.Contains("SpeakerTapIcon", o);
             Assert.DoesNotContain("SpeakerIdleIcon", o);
+            Assert.Contains("DialogStoryStart DialogId=DiaZ1Q1_02", Run.More("tap Speaker"));
         }
 
         [Fact]

@@ -101,12 +101,9 @@ namespace PrileRel.Cybercity
 		/// </summary>
 		private void FixedUpdate()
 		{
-			if(_activated)
-				return;
-
 			// _tapped stays set until the button is released, so holding the button handles a tap
 			// only once.
-			if (Input.GetMouseButtonDown(0) && !_tapped)
+			if (!_activated && Input.GetMouseButtonDown(0) && !_tapped)
 			{
 				_tapped = true;
 
