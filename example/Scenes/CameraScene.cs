@@ -50,8 +50,15 @@ namespace Example
             resolver.Add<QuestResolver>(r => r.Set("_questId", quest));
             resolver.SetActive(false);
 
-            // the dialogue camera
-            Go("DialogCamera").Add<CCCameraDialogZone>(z => z.Set("_dialogId", "DiaZ1Q3_01").Set("_dialogCamera", CameraVCam("DialogVCam", null, null)));
+            // the dialogue camera: a dialogue zone starts the dialogue, clicking the balloon advances it to its end
+            const string dialogue = "DiaZ1Q3_01";
+            Go("DialogCamera").Add<CCCameraDialogZone>(z => z.Set("_dialogId", dialogue).Set("_dialogCamera", CameraVCam("DialogVCam", null, null)));
+            Go("DialogueZone", null, 36, 0).Box(2, 4).gameObject.Add<CCDialogueActivatorZone>(z => z.Set("_dialogueId", dialogue));
+            var dialogs = Go("CCDialogsManager");
+            var balloon = Go("Balloon", dialogs.transform, 0, -3);
+            var balloonText = Go("BalloonText", balloon.transform).Add<TextMeshProUGUI>();
+            balloon.Add<Button>().onClick.Wire(dialogs.Add<CCDialogsManager>(m => m.Set("_baloon", balloon).Set("_baloonText", balloonText)), "NextBaloon");
+            balloon.SetActive(false);
 
             // a shaker, enabled later
             var shaker = Go("Shaker", null, 4, 0);

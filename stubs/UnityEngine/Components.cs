@@ -309,17 +309,13 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static int NameToLayer(string n)
-        {
-            int i = names.IndexOf(n);
-            if (i >= 0 || string.IsNullOrEmpty(n)) return i;
-            while (names.Count < 8) names.Add("");
-            names.Add(n);
-            return names.Count - 1;
-        }
+        // Unity's built-in layers, then the project's (C.LAYER_*) from 8; other names are -1
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+            "Platforms", "Player", "Volumes", "OneWayPlatforms", "Projectiles", "LevelBounds", "Ladders", "PlayerProjectiles", "MovingObjects",
+            "MovingPlatforms", "Foreground", "MovingOneWayPlatforms", "NoCollision", "Background", "Friendlies", "Invulnerable", "PlatformsPlayerOnly" };
+        public static int NameToLayer(string n) => string.IsNullOrEmpty(n) ? -1 : names.IndexOf(n);
         public static string LayerToName(int l) => l >= 0 && l < names.Count ? names[l] : "";
-        public static int GetMask(params string[] ns) => ns.Aggregate(0, (m, n) => m | (1 << NameToLayer(n)));
+        public static int GetMask(params string[] ns) => ns.Aggregate(0, (m, n) => NameToLayer(n) < 0 ? m : m | (1 << NameToLayer(n)));
     }
 
     public partial class Collider2D : Behaviour

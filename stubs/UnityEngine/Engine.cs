@@ -284,7 +284,7 @@ namespace UnityEngine
             }
             else if (o is Transform tr) DestroyNow(tr.gameObject);
             else if (o is Component c) { DestroyComponent(c); c.go?.components.Remove(c); }
-            else o.destroyed = true;
+            else { if (o is ScriptableObject) { CallByName(o, "OnDisable"); CallByName(o, "OnDestroy"); } o.destroyed = true; }
         }
         static void DestroyComponent(Component c)
         {
@@ -299,7 +299,7 @@ namespace UnityEngine
         // ---- physics: trigger and collision messages between enabled colliders of active objects
         static void Physics()
         {
-            var cols = SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+            var cols = SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled && (c.attachedRigidbody == null || c.attachedRigidbody.simulated)).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)

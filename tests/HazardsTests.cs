@@ -1,0 +1,94 @@
+using MoreMountains.CorgiEngine;
+using MoreMountains.Tools;
+using PrileRel.Cybercity;
+using PrileRel.Cybercity.Events;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class HazardsTests
+    {
+        [Fact]
+        public void LaserFlipsEachSecondUntilStoppedAndDisabled()
+        {
+            var o = Run.Scene("hazards", "wait 0.98", "show Laser");
+            Assert.Contains("Laser (-6, 2) sound=stopped\n  EmitterTop (-6, 3.5) anim=deactivate\n  EmitterBottom (-6, 0.5) anim=deactivate\n", o);
+            Assert.DoesNotContain("Beam", o);
+            Assert.Contains("anim=OFF", Run.More("wait 0.5", "show EmitterTop"));
+            o = Run.More("wait 0.5", "show Laser");
+            Assert.Contains("Laser (-6, 2) trigger sound=playing\n  EmitterTop (-6, 3.5) anim=activate", o);
+            Assert.Contains("Beam (-6, 2) sprite=laser_beam", o);
+            o = Run.More("call Laser StopEffect", "wait 3", "show Laser", "call Laser DisableEffect", "wait 1", "show Laser");
+            Assert.Contains("Laser (-6, 2) trigger sound=playing\n  EmitterTop (-6, 3.5) anim=ON", o);
+            Assert.Matches("Laser \\(-6, 2\\) sound=\\w+\n  Beam \\(-6, 2\\) sprite=laser_beam\n$", o);
+        }
+
+        [Fact]
+        public void CounterActsOnTheThirdActionOnlyAndTheZoneCountsThePlayerOnce()
+        {
+            var o = Run.Scene("hazards", "move Robot 0 -3", "move Player 0 -3", "move Player -8 -3", "move Player 0 -3", "show Counter", "call Counter ActionPerformed", "show Gate");
+            Assert.Contains("remaining=2", o);
+            Assert.Contains("Gate (8, -3) sprite=gate collider", o);
+            Assert.Contains("Gate (inactive)", Run.More("call Counter ActionPerformed", "show Gate"));
+            Assert.Contains("Gate (8, -3)", Run.More("call Gate SetActive true", "call Counter ActionPerformed", "show Gate"));
+        }
+
+        [Fact]
+        public void ObstacleFlipsAfterEachIntervalInTurn()
+        {
+            string At(float wait) => Run.More($"wait {wait}", "show Obstacle");
+            Assert.Contains("obstacle collider", Run.Scene("hazards", "wait 0.46", "show Obstacle"));
+            Assert.Contains("obstacle (hidden)\n", At(0.02f));
+            Assert.Contains("obstacle (hidden)\n", At(0.98f));
+            Assert.Contains("obstacle collider", At(0.02f));
+            Assert.Contains("obstacle collider", At(0.48f));
+            Assert.Contains("obstacle (hidden)\n", At(0.02f));
+        }
+
+        [Fact]
+        public void CrateBlinksAwayOnlyAfterLandingOnAPlatform()
+        {
+            var o = Run.Scene("hazards", "move Crate 8 -2", "wait 2", "show Crate", "move Crate 6 1.7", "show Crate", "wait 1.46", "show Crate", "wait 0.3", "show Crate");
+            Assert.Contains("Crate (8, -2) sprite=crate collider\n", o);
+            Assert.Contains("Crate (6, 1.7) sprite=crate\n", o);
+            Assert.Contains("color=RGBA(1.00, 1.00, 1.00, 0.", o);
+            Assert.Contains("no object named Crate", o);
+        }
+
+        [Fact]
+        public void MineGoesOffForThePlayerTagOnly()
+        {
+            Assert.Contains("Mine (4, -3) sprite=mine trigger", Run.Scene("hazards", "move Robot 4 -3", "show Mine"));
+            Assert.Contains("Mine (inactive)", Run.More("move Player 4 -3", "show Mine"));
+        }
+
+        [Fact]
+        public void RestoreTrapsRestoresOnlyTrapsWhoseDropIsOff()
+        {
+            var o = Run.Scene("hazards", "call DropB SetActive false", "call Traps RestoreTraps", "show Traps");
+            Assert.Contains("TrapA (-1, 3) drop=on\n    DropA (-1, 3) trigger\n  TrapB (1, 3) drop=on\n", o);
+            Assert.DoesNotContain("DropB", o.Substring(o.IndexOf("Traps (")));
+        }
+
+        [Fact]
+        public void FanHumsWhileItIsInView()
+        {
+            var o = Run.Scene("hazards", "show Fan", "move Fan 7 0", "show Fan", "move Fan 12 0", "show Fan");
+            Assert.Contains("Fan (12, 0) sprite=fan\n[sound] sfx_fan_loop (loop)\nFan (7, 0) sprite=fan sound=playing\nFan (12, 0) sprite=fan sound=stopped", o);
+        }
+
+        [Fact]
+        public void AchievementRulesListenWhileLoadedAndIgnoreOtherCharacters()
+        {
+            Run.Scene("hazards");
+            var rules = Resources.Load<CCAchievementsRules>("Achievements/CCAchievementsRules");
+            Assert.True(MMEventManager.HasListener<CCQuestEvent>(rules) && MMEventManager.HasListener<MMGameEvent>(rules));
+            var robot = Example.Host.Find("Robot", true).GetComponent<Character>();
+            MMEventManager.TriggerEvent(new MMCharacterEvent(robot, MMCharacterEventTypes.Respawn));   // stops at the player check
+            MMEventManager.TriggerEvent(new PickableItemEvent(null));   // no item: ignored
+            Object.DestroyImmediate(rules);
+            Assert.False(MMEventManager.HasListener<CCQuestEvent>(rules) || MMEventManager.HasListener<MMGameEvent>(rules));
+        }
+    }
+}
