@@ -41,6 +41,7 @@ namespace Example
         {
             Engine.Reset();
             Engine.SceneBuilders.Clear();
+            Describers.Clear();
             foreach (var m in SceneMethods()) { var mm = m; Engine.SceneBuilders[m.GetCustomAttribute<SceneAttribute>().Name] = () => mm.Invoke(null, null); }
             foreach (var s in EmptyScenes) if (!Engine.SceneBuilders.ContainsKey(s)) Engine.SceneBuilders[s] = () => { };
             HookEvents();

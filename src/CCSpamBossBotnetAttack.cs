@@ -28,6 +28,7 @@ public class CCSpamBossBotnetAttack : MonoBehaviour, MMEventListener<CCLevelEven
     
     public void OnMMEvent(CCLevelEvent ccLevelEvent)
     {
+        if (ccLevelEvent.EventType == CCLevelEventType.SpawnActivation && ccLevelEvent.EventVO.spawnActivatorVO.spawnerName == timedSpawner.name) timedSpawner.SpawnEnabled = true;
     }
     
     /// <summary>

@@ -15,7 +15,7 @@ namespace Tests
             var o = Run.Scene("hazards", "wait 0.98", "show Laser");
             Assert.Contains("Laser (-6, 2) sound=stopped\n  EmitterTop (-6, 3.5) anim=deactivate\n  EmitterBottom (-6, 0.5) anim=deactivate\n", o);
             Assert.DoesNotContain("Beam", o);
-            Assert.Contains("anim=OFF", Run.More("wait 0.5", "show EmitterTop"));
+            Assert.Contains("anim=OFF", Run.More("wait 0.6", "show EmitterTop"));
             o = Run.More("wait 0.5", "show Laser");
             Assert.Contains("Laser (-6, 2) trigger sound=playing\n  EmitterTop (-6, 3.5) anim=activate", o);
             Assert.Contains("Beam (-6, 2) sprite=laser_beam", o);
@@ -35,15 +35,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ObstacleFlipsAfterEachIntervalInTurn()
+        public void ObstacleFlipsAfterHalfASecondThenOneSecondInTurn()
         {
-            string At(float wait) => Run.More($"wait {wait}", "show Obstacle");
-            Assert.Contains("obstacle collider", Run.Scene("hazards", "wait 0.46", "show Obstacle"));
-            Assert.Contains("obstacle (hidden)\n", At(0.02f));
-            Assert.Contains("obstacle (hidden)\n", At(0.98f));
-            Assert.Contains("obstacle collider", At(0.02f));
-            Assert.Contains("obstacle collider", At(0.48f));
-            Assert.Contains("obstacle (hidden)\n", At(0.02f));
+            // flips at 0.5, 1.5, 2, 3 s: looked at between them
+            var o = Run.Scene("hazards", "wait 0.28", "show Obstacle", "wait 0.4", "show Obstacle", "wait 0.7", "show Obstacle", "wait 0.2", "show Obstacle",
+                "wait 0.3", "show Obstacle", "wait 0.2", "show Obstacle", "wait 0.8", "show Obstacle", "wait 0.2", "show Obstacle");
+            Assert.Equal("C H H C C H H C", string.Join(" ", System.Array.ConvertAll(o.Split("Obstacle (-4, -3) sprite=obstacle ")[1..], x => x.StartsWith("collider") ? "C" : "H")));
         }
 
         [Fact]

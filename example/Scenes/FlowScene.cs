@@ -14,11 +14,11 @@ namespace Example
 {
     public static partial class Scenes
     {
-        static Scenes()
+        static void FlowDescribers()
         {
             Host.Describers[typeof(Character)] = c => "condition=" + ((Character)c).ConditionState?.CurrentState;
-            Host.Describers[typeof(Animator)] = c => "animator=" + string.Join(",", ((Animator)c).values.Where(v => v.Value is bool b && b).Select(v => v.Key));
-            Host.Describers[typeof(Health)] = c => $"health={((Health)c).CurrentHealth}/{((Health)c).MaximumHealth}";
+            Host.Describers[typeof(CCCharacter)] = c => "condition=" + ((Character)c).ConditionState?.CurrentState
+                + " animator=" + string.Join(",", c.GetComponent<Animator>()?.values.Where(v => v.Value is bool b && b).Select(v => v.Key) ?? new string[0]);
             Host.Describers[typeof(LevelManager)] = c => "checkpoint=" + (((LevelManager)c).CurrentCheckPoint ? ((LevelManager)c).CurrentCheckPoint.name : "none")
                 + (GameManager.Instance.Paused ? " paused" : "") + " scenes=" + SceneManager.sceneCount;
         }
@@ -26,6 +26,7 @@ namespace Example
         [Scene("flow")]
         static void Flow()
         {
+            FlowDescribers();
             MainCamera(0, 0, 8);
             Go("GUIManager").Add<CCGUIManager>();
             Go("LevelManager").Add<CCLevelManager>(m => { m.LevelId = "Z1Q1"; m.RespawnDelay = 1f; });
