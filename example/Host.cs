@@ -178,7 +178,7 @@ namespace Example
             if (t == typeof(double)) return double.Parse(s, Inv);
             if (t == typeof(bool)) return bool.Parse(s);
             if (t.IsEnum) return Enum.Parse(t, s);
-            if (t == typeof(GameObject)) return Find(s, false);
+            if (t == typeof(GameObject)) return Engine.AllSceneObjects.Any(g => g.name == s) ? Find(s, false) : Resources.Load<GameObject>(s) ?? Find(s, false); // a scene object, else a prefab by resource path
             if (typeof(Component).IsAssignableFrom(t)) return Find(s, false).GetComponent(t);
             if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return Resources.Load(s, t);
             throw new ArgumentException($"can't pass {s} as {t.Name}");

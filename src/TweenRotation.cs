@@ -17,7 +17,7 @@ public class TweenRotation : TweenComponent
     {
         startAngles = transform.localEulerAngles;
         // turn the short way round when the target is written as an angle above 360 or below 0
-        startAngles.z = to.z - Mathf.DeltaAngle(to.z, startAngles.z);
+        startAngles.z = to.z + Mathf.DeltaAngle(to.z, startAngles.z);
     }
 
     protected override void Apply(float t)

@@ -20,7 +20,7 @@ namespace Example
             Host.Describers[typeof(CCCharacter)] = c => "condition=" + ((Character)c).ConditionState?.CurrentState
                 + " animator=" + string.Join(",", c.GetComponent<Animator>()?.values.Where(v => v.Value is bool b && b).Select(v => v.Key) ?? new string[0]);
             Host.Describers[typeof(LevelManager)] = c => "checkpoint=" + (((LevelManager)c).CurrentCheckPoint ? ((LevelManager)c).CurrentCheckPoint.name : "none")
-                + (GameManager.Instance.Paused ? " paused" : "") + " scenes=" + SceneManager.sceneCount;
+                + (Object.FindObjectOfType<GameManager>()?.Paused == true ? " paused" : "") + " scenes=" + SceneManager.sceneCount;
         }
 
         [Scene("flow")]

@@ -169,6 +169,7 @@ namespace UnityEngine
         public void SetColor(string n, Color v) => props[n] = v;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) ? (Color)v : default;
         public void SetVector(string n, Vector4 v) => props[n] = v;
+        public Vector4 GetVector(string n) => props.TryGetValue(n, out var v) ? (Vector4)v : default;
         public void SetTexture(string n, Texture v) => props[n] = v;
         public void SetInt(string n, int v) => props[n] = v;
         public bool HasProperty(string n) => props.ContainsKey(n);

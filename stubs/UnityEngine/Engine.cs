@@ -400,7 +400,8 @@ namespace UnityEngine
         {
             foreach (var g in all.ToList()) DestroyNow(g);
             all.Clear(); loadedScenes.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); contacts.Clear(); visible.Clear(); pendingLoads.Clear();
-            ActiveSceneData = null; Time.timeScale = 1; Input.Reset();
+            ActiveSceneData = null; Time.timeScale = 1; Input.Reset(); Random.InitState(0);
+            Time.time = Time.unscaledTime = LevelLoadTime = 0; Time.frameCount = 0; // the clock restarts, as in a new run
         }
     }
 }

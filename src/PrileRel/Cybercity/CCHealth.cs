@@ -11,8 +11,11 @@ namespace PrileRel.Cybercity
     {
         public override void Kill()
         {
+            if (_character == null) _character = GetComponent<Character>();
+            // Only a death that happens now is reported: no character, or one already dead, sends nothing.
+            bool dies = _character != null && _character.ConditionState.CurrentState != CharacterStates.CharacterConditions.Dead;
             base.Kill();
-            MMEventManager.TriggerEvent(new CCCharacterEvent(CCCharacterEventType.Death, _character));
+            if (dies) MMEventManager.TriggerEvent(new CCCharacterEvent(CCCharacterEventType.Death, _character));
         }
     }
 }
