@@ -67,7 +67,7 @@ namespace Example
             if (!CCGameDataManagementToolbox.Instance.Initialized) CCGameDataManagementToolbox.Instance.Init();
             CCSaveManagerToolbox.Instance.LockAutomaticSave();
             CCSaveManagerToolbox.Instance.SetKitItem(C.KIT_TECH_PREFIX, CCKitType.Tech, 1);
-            // Only the enemy type and the base types other scenes describe alike get describers (they stay for later scenes).
+            // `show` lines: health, the active kit, and each enemy's stats from its data, brain state and skeleton.
             Host.Describers[typeof(Health)] = c => $"health={((Health)c).CurrentHealth}/{((Health)c).MaximumHealth}";
             Host.Describers[typeof(CCCharacterUseKit)] = c => { var k = (CCCharacterUseKit)c; return $"kit={k.ActiveKit} remaining={Host.Format(k.RemainingTime())}"; };
             Host.Describers[typeof(CCEnemyCharacter)] = c =>
@@ -75,7 +75,7 @@ namespace Example
                 var e = (CCEnemyCharacter)c;
                 var armor = e.GetComponent<CCArmoredHealth>(); var walk = e.GetComponent<CharacterHorizontalMovement>(); var melee = e.GetComponent<DamageOnTouch>();
                 var skeleton = e.GetComponentInChildren<SkeletonAnimator>(true)?.skeleton;
-                if (e.Data == null || armor == null || walk == null || melee == null || skeleton == null) return null;   // an enemy built as this scene's
+                if (e.Data == null || armor == null || walk == null || melee == null || skeleton == null) return null;
                 return $"{e.Id} {(e.Data.isRobot ? "robot" : "human")} armor={armor.Armor} walk={Host.Format(walk.WalkSpeed)} melee={melee.DamageCaused}"
                     + $" state={e.GetComponent<AIBrain>().CurrentState?.StateName} skin={skeleton.Skin?.Name ?? "default"} alpha={skeleton.A:0.00}";
             };

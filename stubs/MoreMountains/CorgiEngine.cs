@@ -308,7 +308,8 @@ namespace MoreMountains.CorgiEngine
             }
         }
 
-        protected virtual void WeaponUse() { SfxPlayWeaponUsedSound(); }
+        // The used sound is played by the weapon's own SfxPlayWeaponUsedSound call (the project's weapon delays it), not here.
+        protected virtual void WeaponUse() { }
 
         protected virtual void SfxPlayWeaponUsedSound()
         {

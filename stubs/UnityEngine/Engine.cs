@@ -330,8 +330,9 @@ namespace UnityEngine
         static void Send(Component target, string msg, object arg)
         {
             if (target == null || target.gameObject == null || !target.gameObject.activeInHierarchy) return;
-            var receiver = target.attachedRigidbodyObject();
-            foreach (var c in receiver.components.ToList()) if (c is MonoBehaviour b && b.isActiveAndEnabled && target) CallByName(c, msg, arg);
+            // the collider's own object hears it, and the object of its rigidbody when that is another one
+            foreach (var receiver in new[] { target.gameObject, target.attachedRigidbodyObject() }.Distinct())
+                foreach (var c in receiver.components.ToList()) if (c is MonoBehaviour b && b.isActiveAndEnabled && target) CallByName(c, msg, arg);
         }
         static GameObject attachedRigidbodyObject(this Component c) { var rb = c.GetComponentInParent<Rigidbody2D>(); return rb != null ? rb.gameObject : c.gameObject; }
 
