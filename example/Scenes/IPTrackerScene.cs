@@ -36,25 +36,7 @@ namespace Example
                 .Set("clientGroup", clientGroup).Set("serverGroup", serverGroup).Set("clients", clients).Set("servers", servers)
                 .Set("correctClient", clients[1]).Set("correctServer", servers[2]).Set("routeSolutionTweenAlpha", tween);
 
-            var timer = Go("Timer", ui.transform, 0, 4).Add<TextMeshProUGUI>();
-            var overlay = Go("Overlay", ui.transform).Add<Image>(im => im.color = new Color(0, 0, 0, 0.5f));
-            Go("PauseButton", ui.transform, 4, 4).Add<Button>().onClick.Wire(ui, "OnPauseButton");
-            var ready = Go("ReadyPanel", ui.transform);
-            Go("ReadyText", ready.transform).Add<TextMeshProUGUI>(t => t.text = "Trova il client e il server del percorso.\nPremi Pausa per iniziare.");
-            var panel = Go("Panel", ui.transform);
-            TextMeshProUGUI PanelText(string name, float y) => Go(name, panel.transform, 0, y).Add<TextMeshProUGUI>();
-            var title = PanelText("PanelTitle", 2);
-            var descr = PanelText("PanelDescription", 1);
-            var scoreTitle = PanelText("PanelScoreTitle", 0);
-            var score = PanelText("PanelScore", -1);
-            var retry = Go("RetryButton", panel.transform, -1, -2);
-            retry.Add<Button>().onClick.Wire(ui, "OnRetryButton");
-            var back = Go("BackButton", panel.transform, 1, -2);
-            back.Add<Button>().onClick.Wire(ui, "OnBackButton");
-            panel.SetActive(false);
-            ui.Set("controller", ctrl).Set("timer", timer).Set("panel", panel).Set("readyPanel", ready).Set("panelTitle", title)
-                .Set("panelDescription", descr).Set("panelScoreTitle", scoreTitle).Set("panelScore", score)
-                .Set("panelRetryButton", retry).Set("panelCCButton", back).Set("overlayImage", overlay);
+            MinigameUI(ui, ctrl, "Trova il client e il server del percorso.\nPremi Pausa per iniziare.");
         }
 
         /// <summary>A client or server toggle: its Background is the target graphic with the sprite, Checkmark shows when on.</summary>

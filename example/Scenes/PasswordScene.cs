@@ -43,26 +43,8 @@ namespace Example
                 .Set("uiController", ui).Set("correctToggle", correct).Set("toggleGroup", group).Set("note", note)
                 .Set("noteText", noteText).Set("noteLocalizationKey", "minigame_password_note").Set("wrongPasswordOverlay", wrong);
 
-            var timer = Go("Timer", ui.transform, 0, 4).Add<TextMeshProUGUI>();
-            var attempts = Go("Attempts", ui.transform, 3, 4).Add<TextMeshProUGUI>();
-            var overlay = Go("Overlay", ui.transform).Add<Image>(im => im.color = new Color(0, 0, 0, 0.5f));
-            Go("PauseButton", ui.transform, 4, 4).Add<Button>().onClick.Wire(ui, "OnPauseButton");
-            var ready = Go("ReadyPanel", ui.transform);
-            Go("ReadyText", ready.transform).Add<TextMeshProUGUI>(t => t.text = "Leggi il biglietto e scegli la password.\nPremi Pausa per iniziare.");
-            var panel = Go("Panel", ui.transform);
-            TextMeshProUGUI PanelText(string name, float y) => Go(name, panel.transform, 0, y).Add<TextMeshProUGUI>();
-            var title = PanelText("PanelTitle", 2);
-            var descr = PanelText("PanelDescription", 1);
-            var scoreTitle = PanelText("PanelScoreTitle", 0);
-            var score = PanelText("PanelScore", -1);
-            var retry = Go("RetryButton", panel.transform, -1, -2);
-            retry.Add<Button>().onClick.Wire(ui, "OnRetryButton");
-            var back = Go("BackButton", panel.transform, 1, -2);
-            back.Add<Button>().onClick.Wire(ui, "OnBackButton");
-            panel.SetActive(false);
-            ui.Set("controller", ctrl).Set("timer", timer).Set("attempts", attempts).Set("panel", panel).Set("readyPanel", ready)
-                .Set("panelTitle", title).Set("panelDescription", descr).Set("panelScoreTitle", scoreTitle).Set("panelScore", score)
-                .Set("panelRetryButton", retry).Set("panelCCButton", back).Set("overlayImage", overlay);
+            MinigameUI(ui, ctrl, "Leggi il biglietto e scegli la password.\nPremi Pausa per iniziare.");
+            ui.Set("attempts", Go("Attempts", ui.transform, 3, 4).Add<TextMeshProUGUI>());
         }
 
         /// <summary>A password toggle named after its password, with Unselected/Selected visuals swapped on change.</summary>
