@@ -66,12 +66,6 @@ namespace UnityEngine
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         static readonly Dictionary<LogType, StackTraceLogType> stack = new Dictionary<LogType, StackTraceLogType>();
         public static void SetStackTraceLogType(LogType t, StackTraceLogType s) => stack[t] = s;
-        public static StackTraceLogType GetStackTraceLogType(LogType t) => stack.TryGetValue(t, out var s) ? s : StackTraceLogType.ScriptOnly;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static int targetFrameRate { get; set; } = 50;
-        public static void Quit() => Engine.Log("[application] quit");
-        public static void OpenURL(string url) => Engine.Log("[application] open " + url);
     }
 
     public static partial class Screen
@@ -91,10 +85,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int b) => b == 0 && down;
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && held;
-        public static int touchCount => 0;
-        public static readonly HashSet<string> ButtonsDown = new HashSet<string>();
-        public static bool GetButtonDown(string n) => ButtonsDown.Contains(n);
-        public static float GetAxis(string n) => 0;
     }
 
     public partial class TextAsset : Object
@@ -113,7 +103,6 @@ namespace UnityEngine
         public static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
         /// <summary>The host registers prefabs and assets under a resources path.</summary>
         public static void Register(string path, Object obj) { registered[path] = obj; }
-        public static void Unregister(string path) { registered.Remove(path); }
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type t)
@@ -257,7 +246,6 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = true; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
     public partial class AudioListener : Behaviour { }
 

@@ -36,9 +36,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => 0.02f;
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float fixedTime => time;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - Engine.LevelLoadTime;
         public static int frameCount { get; internal set; }
     }
 
@@ -80,7 +77,7 @@ namespace UnityEngine
         public static GameObject NewAsset(string name, params Type[] types) { CreatingAsset = true; try { return new GameObject(name, types); } finally { CreatingAsset = false; } }
 
         public static void BeginLoad() => loading++;
-        public static void EndLoad(GameObject only = null)
+        public static void EndLoad()
         {
             if (--loading > 0) return;
             var list = loadedDuringLoad.ToList(); loadedDuringLoad.Clear();
@@ -121,8 +118,6 @@ namespace UnityEngine
             methodCache[(t, name + "/" + argc)] = m;
             return m;
         }
-
-        public static bool HasMethod(object target, string name, int argc) => FindMethod(target.GetType(), name, argc) != null;
 
         public static object CallByName(object target, string name, params object[] args)
         {

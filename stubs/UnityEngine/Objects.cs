@@ -278,7 +278,7 @@ namespace UnityEngine
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             if (pos.HasValue) t.position = pos.Value; else if (parent != null) { t.localPosition = srcGo.transform.localPosition; }
             if (rot.HasValue) t.rotation = rot.Value;
-            Engine.EndLoad(rootCopy);
+            Engine.EndLoad();
             return (Object)map[original];
         }
         static GameObject CopyHierarchy(GameObject src, Dictionary<object, object> map)
@@ -311,7 +311,6 @@ namespace UnityEngine
             if (v is Array a) { var na = Array.CreateInstance(type.GetElementType(), a.Length); for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map), i); return na; }
             if (v is IDictionary d) { var nd = (IDictionary)Activator.CreateInstance(type); foreach (DictionaryEntry e in d) nd[CopyValue(e.Key, map)] = CopyValue(e.Value, map); return nd; }
             if (v is IList l && type.IsGenericType) { var nl = (IList)Activator.CreateInstance(type); foreach (var e in l) nl.Add(CopyValue(e, map)); return nl; }
-            if (v is ICloneableForInstantiate c) return c.CloneForInstantiate(map);
             if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.GetConstructor(Type.EmptyTypes) != null)
             {
                 var n = Activator.CreateInstance(type);
@@ -323,6 +322,4 @@ namespace UnityEngine
             return v;
         }
     }
-
-    internal interface ICloneableForInstantiate { object CloneForInstantiate(Dictionary<object, object> map); }
 }
