@@ -234,6 +234,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
 
         playing = false;
         Controller.ResetTiles();
+        startButton.interactable = true;
     }
     
     public void OnFastForwardButton()

@@ -72,6 +72,11 @@ namespace Tests
             Assert.Contains("tile=Straight z=90", o);
             Assert.Contains("impulse_go", o);
             Assert.Contains("GAME OVER", o);
+            // Reset while the current fills: Play is usable again and a right board then wins
+            o = Run.Scene("circuit", new[] { "click PauseButton", "click PlayButton", "wait 0.3", "click ResetButton" }
+                .Concat(Close.Skip(1)).Concat(new[] { "click PlayButton", "wait 5", "show PanelTitle" }).ToArray());
+            Assert.DoesNotContain("not interactable", o);
+            Assert.Contains("CIRCUITO COMPLETATO", o);
         }
     }
 }

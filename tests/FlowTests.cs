@@ -42,6 +42,8 @@ namespace Tests
             Assert.Contains("loaded GUI_District_1", o);
             o = Run.Scene("flow", "click GameOverButton", "wait 0.1", "click TryAgainButton", "wait 4.2");
             Assert.Contains("loaded Z1Q1", o);
+            // the district is the part after Q: the popups scene is level Z1Q3
+            Assert.Contains("text=\"ZONA_1_QUARTIERE_3\"", Run.Scene("popups", "click GameOverButton", "wait 0.1", "show LevelZone"));
         }
 
         [Fact]

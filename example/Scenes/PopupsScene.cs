@@ -1,12 +1,14 @@
 // Scene `popups`: a Z1Q3 level with its cyberbook quest open, the HUD buttons that pause the game and open the cyberbook
-// and firmware popups, the character lineup popup, and save data with three terms (Term03 unseen) and two firmware entries.
+// and firmware popups, the character lineup popup, a game-over button, and save data with three terms (Term03 unseen) and two firmware entries.
 using DG.Tweening;
 using GameDataEditor;
 using MoreMountains.CorgiEngine;
 using PrileRel.Cybercity;
+using PrileRel.Cybercity.Tools;
 using PrileRel.Cybercity.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Example.Build;
 
@@ -111,6 +113,8 @@ namespace Example
                 click.Wire(popup, "SetActive", true);
             }
             Go("CharactersButton", hud.transform).Add<Button>().onClick.Wire(lineup, "SetActive", true);
+            var gameOver = Go("GameOverButton", hud.transform).Add<LoadLevelAction>(a => { a.levelToLoad = "GUI_Popup_Gameover"; a.loadMode = LoadSceneMode.Additive; });
+            gameOver.gameObject.Add<Button>().onClick.Wire(gameOver, "LoadLevel");
         }
 
         /// <summary>The save data the popups read: Term01 and Term02 seen, Term03 not yet; Firmware02 new, Firmware04 seen.</summary>

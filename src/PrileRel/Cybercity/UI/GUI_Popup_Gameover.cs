@@ -41,8 +41,7 @@ namespace PrileRel.Cybercity.UI
             panel.DOAnchorPosY(2000f, 0f).SetId("endScreenAnimation");
 
             this._zone = GameUtils.GetZoneFromLevelName(CCLevelManager.Instance.LevelId);
-            // Uses the same call as _zone, so both labels show the same value.
-            this._district = GameUtils.GetZoneFromLevelName(CCLevelManager.Instance.LevelId);
+            this._district = GameUtils.GetDistrictFormLevelName(CCLevelManager.Instance.LevelId);
             this._levelID = CCLevelManager.Instance.LevelId;
 
             this.levelName.text = PersistentSingleton<CCLocalizationToolbox>.Instance.GetLevelTitle(this._levelID);
