@@ -52,8 +52,7 @@ namespace Example
             last.Box(1, 3);
             last.Add<CCFinishLevel>(f => { f.LevelName = "Z1Q2"; f.showRecapScreen = false; });
 
-            var gameOver = Go("GameOverButton").Add<LoadLevelAction>(a => { a.levelToLoad = "GUI_Popup_Gameover"; a.loadMode = LoadSceneMode.Additive; });
-            gameOver.gameObject.Add<Button>().onClick.Wire(gameOver, "LoadLevel");
+            FlowGameOverButton(null);
             var next = Go("NextLevelButton").Add<LoadLevelAction>(a => { a.levelToLoad = "Z1Q2"; a.loadMode = LoadSceneMode.Single; });
             next.gameObject.Add<Button>().onClick.Wire(next, "LoadLevel");
         }
@@ -68,6 +67,13 @@ namespace Example
             g.Box(1, 3);
             g.Add<CCCheckPoint>(c => { c.ReachSfx = new AudioClip("sfx_checkpoint"); c.Set("checkPointConnected", connected); });
             return g;
+        }
+
+        /// <summary>A button whose LoadLevelAction opens the game-over popup over the level.</summary>
+        static void FlowGameOverButton(Transform parent)
+        {
+            var gameOver = Go("GameOverButton", parent).Add<LoadLevelAction>(a => { a.levelToLoad = "GUI_Popup_Gameover"; a.loadMode = LoadSceneMode.Additive; });
+            gameOver.gameObject.Add<Button>().onClick.Wire(gameOver, "LoadLevel");
         }
 
         [Scene("GUI_Popup_Gameover")]

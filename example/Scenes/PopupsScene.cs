@@ -4,11 +4,9 @@ using DG.Tweening;
 using GameDataEditor;
 using MoreMountains.CorgiEngine;
 using PrileRel.Cybercity;
-using PrileRel.Cybercity.Tools;
 using PrileRel.Cybercity.UI;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Example.Build;
 
@@ -113,8 +111,7 @@ namespace Example
                 click.Wire(popup, "SetActive", true);
             }
             Go("CharactersButton", hud.transform).Add<Button>().onClick.Wire(lineup, "SetActive", true);
-            var gameOver = Go("GameOverButton", hud.transform).Add<LoadLevelAction>(a => { a.levelToLoad = "GUI_Popup_Gameover"; a.loadMode = LoadSceneMode.Additive; });
-            gameOver.gameObject.Add<Button>().onClick.Wire(gameOver, "LoadLevel");
+            FlowGameOverButton(hud.transform);
         }
 
         /// <summary>The save data the popups read: Term01 and Term02 seen, Term03 not yet; Firmware02 new, Firmware04 seen.</summary>
