@@ -27,6 +27,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEmptiedInventorySavedStaysEmpty()
+        {
+            Run.Scene("save", Save + "DeleteAllData", "call BackpackInventory AddItem Pack/item_connector_usb 2", "call BackpackInventory SaveCurrentInventory");
+            Run.Scene("save", "call BackpackInventory RemoveItem 0 2", "call BackpackInventory SaveCurrentInventory");
+            Assert.Contains("BackpackInventory (0, 0) items: (empty)", Run.Scene("save", "show BackpackInventory"));
+
+            Run.Scene("pickups", "wait 0.02", "move Player -4 -3", "call WeaponInventory SaveCurrentInventory");
+            Run.Scene("pickups", "wait 0.02", "call WeaponInventory RemoveItem 0 1", "call WeaponInventory SaveCurrentInventory");
+            Assert.Contains("content=[-, -, -]", Run.Scene("pickups", "wait 0.02", "show WeaponInventory"));
+        }
+
+        [Fact]
         public void SpendingIsRefusedBeyondTheBalanceAndTheTopLevel()
         {
             Run.Scene("save", Save + "DeleteAllData", Save + "AddBytecoin 150", Save + "SetKitItem ka Attack 1", Save + "SetKitItem kd Defense 7");

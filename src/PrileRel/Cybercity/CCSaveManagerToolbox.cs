@@ -82,7 +82,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + CERTIFICATE_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + CERTIFICATE_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -99,7 +99,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + CERTIFICATE_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + CERTIFICATE_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + CERTIFICATE_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _certificate = (bf.Deserialize(file) as CertificateDictPersistentData).certificates;
                     file.Close();
                 }
@@ -196,7 +196,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + CHARACTER_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + CHARACTER_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -213,7 +213,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + CHARACTER_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + CHARACTER_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + CHARACTER_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _character = (bf.Deserialize(file) as CharacterDictPersistentData).character;
                     file.Close();
                 }
@@ -455,7 +455,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + CYBERBOOK_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + CYBERBOOK_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -472,7 +472,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + CYBERBOOK_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + CYBERBOOK_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + CYBERBOOK_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _cyberbook = (bf.Deserialize(file) as CyberbookDictPersistentData).cyberbook;
                     file.Close();
                 }
@@ -600,7 +600,7 @@ namespace PrileRel.Cybercity
                 data.bytecoin = bytecoin;
 
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + ECONOMY_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + ECONOMY_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
                 _bytecoin = data.bytecoin;
@@ -618,7 +618,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + ECONOMY_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + ECONOMY_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + ECONOMY_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     EconomyPersistentData data = bf.Deserialize(file) as EconomyPersistentData;
                     file.Close();
                     _bytecoin = data.bytecoin;
@@ -717,7 +717,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + FIRMWARE_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + FIRMWARE_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -734,7 +734,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + FIRMWARE_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + FIRMWARE_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + FIRMWARE_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _firmware = (bf.Deserialize(file) as FirmwareDictPersistentData).firmware;
                     file.Close();
                 }
@@ -791,7 +791,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + savePath + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + savePath + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -809,7 +809,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + savePath + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + savePath + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + savePath + ".dat", FileMode.Open);
                     var dataLoaded = (bf.Deserialize(file) as InventoryDictPersistentData);
                     file.Close();
                     return dataLoaded;
@@ -863,11 +863,8 @@ namespace PrileRel.Cybercity
                     data.inventory[info.id] = info;
                 }
             }
-            if (data.inventory.Keys.Count > 0)
-            {
-                _inventoryBackpack = data.inventory;
-                SaveInventoryData(data, INVENTORY_BACKPACK_PERSISTENT_DATA_FILENAME);
-            }
+            _inventoryBackpack = data.inventory;
+            SaveInventoryData(data, INVENTORY_BACKPACK_PERSISTENT_DATA_FILENAME);
         }
         public virtual Dictionary<string, InventoryPersistentData> LoadInventoryBackpack()
         {
@@ -899,11 +896,8 @@ namespace PrileRel.Cybercity
                     data.inventory[info.id] = info;
                 }
             }
-            if (data.inventory.Keys.Count > 0)
-            {
-                _inventoryKit = data.inventory;
-                SaveInventoryData(data, INVENTORY_KIT_PERSISTENT_DATA_FILENAME);
-            }
+            _inventoryKit = data.inventory;
+            SaveInventoryData(data, INVENTORY_KIT_PERSISTENT_DATA_FILENAME);
         }
         public virtual Dictionary<string, InventoryPersistentData> LoadInventoryKit()
         {
@@ -942,11 +936,8 @@ namespace PrileRel.Cybercity
                     data.inventory[info.id] = info;
                 }
             }
-            if (data.inventory.Keys.Count > 0)
-            {
-                _inventoryWeapon = data.inventory;
-                SaveInventoryData(data, INVENTORY_WEAPON_PERSISTENT_DATA_FILENAME);
-            }
+            _inventoryWeapon = data.inventory;
+            SaveInventoryData(data, INVENTORY_WEAPON_PERSISTENT_DATA_FILENAME);
         }
         public virtual Dictionary<string, InventoryPersistentData> LoadInventoryWeapon()
         {
@@ -1166,7 +1157,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + KIT_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + KIT_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -1183,7 +1174,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + KIT_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + KIT_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + KIT_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _kit = (bf.Deserialize(file) as KitDictPersistentData).kit;
                     file.Close();
                 }
@@ -1340,7 +1331,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + LEVEL_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + LEVEL_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, data);
                 file.Close();
             }
@@ -1357,7 +1348,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + LEVEL_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + LEVEL_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + LEVEL_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _levels = (bf.Deserialize(file) as LevelDictPersistentData).levels;
                     file.Close();
                 }
@@ -1540,7 +1531,7 @@ namespace PrileRel.Cybercity
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(Application.persistentDataPath + "/" + SETTINGS_PERSISTENT_DATA_FILENAME + ".dat");
+                using FileStream file = File.Create(Application.persistentDataPath + "/" + SETTINGS_PERSISTENT_DATA_FILENAME + ".dat");
                 bf.Serialize(file, _settings);
                 file.Close();
             }
@@ -1557,7 +1548,7 @@ namespace PrileRel.Cybercity
                 if (File.Exists(Application.persistentDataPath + "/" + SETTINGS_PERSISTENT_DATA_FILENAME + ".dat"))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(Application.persistentDataPath + "/" + SETTINGS_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
+                    using FileStream file = File.Open(Application.persistentDataPath + "/" + SETTINGS_PERSISTENT_DATA_FILENAME + ".dat", FileMode.Open);
                     _settings = (bf.Deserialize(file) as SettingsPersistentData);
                     file.Close();
                 }
