@@ -83,23 +83,23 @@ public class CCCircuitFixerUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Formats the time as mm'_ss" and returns it. Minutes appear only above 60 s. Example: 125.4
-    /// gives minutes 2 and seconds 5, so "02'_05\"".
+    /// Formats the time, rounded to whole seconds, as mm'_ss" and returns it. Minutes appear from
+    /// 60 s. Example: 125.4 gives minutes 2 and seconds 5, so "02'_05\"", and 119.7 gives "02'_00\"".
     /// </summary>
     private float setTime()
     {        
         float currentTime = Controller.CurrentTime;
         string timerString = string.Empty;
-        if (currentTime > 60f)
+        if (Mathf.RoundToInt(currentTime) >= 60)
         {
-            int minutes = Mathf.FloorToInt(currentTime / 60f);
+            int minutes = Mathf.RoundToInt(currentTime) / 60;
             if (minutes < 10)
             {
                 timerString += "0";
             }
             timerString += minutes + "'_";
         }
-        int seconds = Mathf.RoundToInt(currentTime % 60f);
+        int seconds = Mathf.RoundToInt(currentTime) % 60;
         if (seconds < 10)
         {
             timerString += "0";

@@ -85,7 +85,7 @@ public class CCIPTrackerController : CCAbstractMinigameController
 
     /// <summary>
     /// Once time falls to zero or below, the guard stops further ticks, so the fail panel is shown
-    /// once.
+    /// once, and the toggles lock as they do after a choice.
     /// </summary>
     private void Update()
     {
@@ -94,6 +94,9 @@ public class CCIPTrackerController : CCAbstractMinigameController
             currentTime -= Time.deltaTime;
             if(currentTime <= 0f)
             {
+                playing = false;
+                SetTogglesInteractables(clients, false);
+                SetTogglesInteractables(servers, false);
                 UIController.ShowEndPanel(false, true);
             }
         }

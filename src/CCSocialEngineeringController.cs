@@ -94,12 +94,13 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
     void Update()
     {
         // Counts down only while playing and not paused. The end panel opens on the frame time
-        // crosses zero; the time is then negative and this block stops running.
+        // crosses zero; the round is then over and this block stops running.
         if (playing && !pause && currentTime >= 0)
         {
             currentTime -= Time.deltaTime;
             if (currentTime <= 0)
             {              
+                playing = false;
                 UIController.ShowEndPanel(false);
             }
         }
@@ -147,13 +148,13 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
     private void showEndPanel()
     {
         playing = false;
-        uiController.ShowEndPanel(success);
+        UIController.ShowEndPanel(success);
     }
 
     public void OnSubmit()
     {
-        // Once attempts are used up, submitting does nothing.
-        if(attempts <= 0)
+        // Once attempts are used up or the round is over, submitting does nothing.
+        if(attempts <= 0 || !playing)
         {
             return;
         }

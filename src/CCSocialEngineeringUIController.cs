@@ -97,24 +97,24 @@ public class CCSocialEngineeringUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Formats the time, e.g. 125.4 s gives 02'_05" and 42.6 s gives 43". At 60 s or less only
-    /// seconds are shown.
+    /// Formats the time, e.g. 125.4 s gives 02'_05", 59.6 s gives 01'_00" and 42.6 s gives 43".
+    /// Below 59.5 s only seconds are shown.
     /// </summary>
     private float setTime()
     {
         float currTime = Controller.CurrentTime;
 
         string timertext = string.Empty;
-        if (currTime > 60)
+        if (Mathf.RoundToInt(currTime) >= 60)
         {
-            int mins = Mathf.FloorToInt(currTime / 60);
+            int mins = Mathf.RoundToInt(currTime) / 60;
             if (mins < 10)
             {
                 timertext += "0";
             }
             timertext += mins + "'" + "_";
         }
-        int secs = Mathf.RoundToInt(currTime % 60);
+        int secs = Mathf.RoundToInt(currTime) % 60;
         if (secs < 10)
         {
             timertext += "0";

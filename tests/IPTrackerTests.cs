@@ -35,7 +35,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RetryRestoresTimeAndToggles_TimeRunningOutLosesOnce()
+        public void RetryRestoresTimeAndToggles_TimeRunningOutLosesOnceAndLocksTheToggles()
         {
             var o = Run.Scene("iptracker", "click PauseButton", "click Client1", "click Server1", "wait 2", "click RetryButton", "show Timer", "show Client1");
             Assert.Contains("Timer (0, 4) text=\"30\"\"", o);
@@ -45,6 +45,10 @@ namespace Tests
             Assert.Contains("text=\"GAME OVER\"", o);
             Assert.Contains("text=\"00\"\"", o);
             Assert.DoesNotContain("QuestPause", o); // the pause button is blocked once time is up
+            o = Run.More("click Client2", "click Server3", "wait 2", "show Panel", "click BackButton");
+            Assert.Contains("Server3 is not interactable", o); // no late choice is judged
+            Assert.DoesNotContain("ROUTING COMPLETATO", o);
+            Assert.Contains("EventType=QuestFails", o);
         }
 
         [Fact]

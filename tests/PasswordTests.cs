@@ -7,6 +7,7 @@ namespace Tests
         [Fact]
         public void NoteHintThenRightPasswordScoresTheTimeLeft()
         {
+            // The scene leaves the controller's uiController empty: the result panel is found in the scene.
             var o = Run.Scene("password", "click PauseButton", "click OpenNoteButton", "show NoteText", "click CloseNoteButton",
                 "click Birba1990", "show Birba1990", "wait 10", "click SubmitButton", "show Panel");
             Assert.Contains("text=\"Promemoria: il mio gatto si chiama Birba e sono nata nel 1990.\"", o);
@@ -38,11 +39,13 @@ namespace Tests
         public void RetryRestoresAttemptsAndTime_TimeRunningOutLoses()
         {
             var o = Run.Scene("password", "click PauseButton", "click Micio1990", "click SubmitButton", "click SubmitButton", "click SubmitButton",
-                "wait 2", "click RetryButton", "show Attempts", "show Timer", "wait 61", "show Panel", "click BackButton");
+                "wait 2", "click RetryButton", "show Attempts", "show Timer", "wait 61", "show Panel", "click Birba1990", "click SubmitButton",
+                "show Panel", "click BackButton");
             Assert.Contains("Attempts (3, 4) text=\"3\"", o);
-            Assert.Contains("Timer (0, 4) text=\"60\"\"", o);
+            Assert.Contains("Timer (0, 4) text=\"01'_00\"\"", o);
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(o, "sfx_minigame_01_gameover").Count);
             Assert.Contains("text=\"GAME OVER\"", o);
+            Assert.DoesNotContain("PASSWORD CORRETTA", o); // the right password is not judged once time is up
             Assert.Contains("EventType=QuestFails", o);
         }
     }

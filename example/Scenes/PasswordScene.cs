@@ -38,9 +38,10 @@ namespace Example
             wrong.Add<Button>().onClick.Wire(wrong, "SetActive", false);
             wrong.SetActive(false);
 
+            // The controller's uiController is left empty in the inspector: it finds the UI in the scene.
             var ui = Go("SocialEngineeringUI", canvas.transform).Add<CCSocialEngineeringUIController>();
             ctrl.Set("durationInSeconds", 60f).Set("scoreMultiplier", 5).Set("attempts", 3).Set("_questId", "QueZ3Q1_01")
-                .Set("uiController", ui).Set("correctToggle", correct).Set("toggleGroup", group).Set("note", note)
+                .Set("correctToggle", correct).Set("toggleGroup", group).Set("note", note)
                 .Set("noteText", noteText).Set("noteLocalizationKey", "minigame_password_note").Set("wrongPasswordOverlay", wrong);
 
             MinigameUI(ui, ctrl, "Leggi il biglietto e scegli la password.\nPremi Pausa per iniziare.");

@@ -224,7 +224,8 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 		/// <summary>
 		/// Columns are drawn without replacement, and the pool is refilled only when empty, so
 		/// every column falls before any repeats. A picked column that is still infected stays in
-		/// the pool, and no row is generated on that call.
+		/// the pool, and no row is generated on that call; an infection counted for it is put back
+		/// and comes with the next row.
 		/// </summary>
 		public void GenerateRow()
 		{
@@ -246,6 +247,11 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 			CCDeviceImmunisationDigitColumn column = _selectionColumnList[idx];
 			if (column.Infected)
             {
+				if (generateInfection)
+				{
+					GeneratedInfections--;
+					_nextInfectionCountdown = 0;
+				}
 				return;
             }
 			_selectionColumnList.RemoveAt(idx);
@@ -300,6 +306,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		public void Restart()
         {
+			CancelInvoke(nameof(GameEnd));
 			Initialization();
 			UIController.ShowPausePanel(false);
 			Pause();
