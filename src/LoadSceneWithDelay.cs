@@ -58,7 +58,13 @@ public class LoadSceneWithDelay : MonoBehaviour
 
     // graziato da classe "CutsceneSkipController"
     public void LoadNow() {
-        // Loads the same target, in the same mode chosen in Awake, without waiting for the delay.
+        // Loads the same target, in the same mode chosen in Awake, without waiting for the delay,
+        // and only once: it also ends the delayed load, which an additive load would otherwise repeat.
+        if (done)
+        {
+            return;
+        }
+        done = true;
         SceneManager.LoadScene(sceneToLoad, additive ? LoadSceneMode.Additive : LoadSceneMode.Single);
     }
 }

@@ -40,6 +40,14 @@ namespace Tests
         }
 
         [Fact]
+        public void OnlyTheTappedOneOfTwoSameNamedGenericPassersbySpeaks()
+        {
+            var o = Run.Scene("dialogues", "tap 17 0");
+            Assert.Contains("DialogStoryStart DialogId=DiaCutsceneIntro CharacterName=Arianna", o);
+            Assert.Equal(1, Count(o, "StartDialogue"));
+        }
+
+        [Fact]
         public void ManagerPlaysOneStoryAtATimeGenericStoriesAsTheirCharacterAndSkipsMissingTexts()
         {
             var o = Run.Scene("dialogues", "move Player 0 0", "call CCLevelToolbox StartDialogue DiaZ1Q1_02 false none");
@@ -85,11 +93,14 @@ namespace Tests
         }
 
         [Fact]
-        public void SlowSkipTapsWaitForTheLoadersDelay()
+        public void SlowSkipTapsWaitForTheLoadersDelayAndASkipLoadsOnce()
         {
             var o = Run.Scene("cutscene", "click SkipButton", "wait 1.5", "click SkipButton", "wait 18");
             Assert.DoesNotContain("load GUI_District_1", o);
             Assert.Contains("[scene] load GUI_District_1", Run.More("wait 0.6"));
+            // an additive load leaves the loader running: neither more taps nor its delay load the scene again
+            o = Run.Scene("cutscene_additive", "click SkipButton", "click SkipButton", "click SkipButton", "wait 21");
+            Assert.Equal(1, Count(o, "[scene] load GUI_District_1 (Additive)"));
         }
     }
 }

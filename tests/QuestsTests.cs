@@ -22,16 +22,22 @@ namespace Tests
             Assert.Contains("[message] Missione principale completata!", o);
             Assert.Contains("quest=QueZ1Q1_02 completed text-style=Strikethrough", o);
             Assert.Contains("image=checkbox_completed", o);
+            // the success hides the tap icon for good, though the player stays in its zone
+            Assert.DoesNotContain("TapIcon", Run.More("wait 0.1", "show BadgeIconZone"));
         }
 
         [Fact]
         public void TapCountsOnlyInsideTheIconZoneAndZonesFireOnce()
         {
-            // before the quest, just after it starts, and after leaving the icon zone
-            var o = Run.Scene("quests", "tap BadgeTap", "move Player -5 0", "tap BadgeTap", "move Player -8 0", "move Player -5 0",
+            // before the quest, just after it starts, and after leaving the icon zone; the same-named badge set off at start
+            var o = Run.Scene("quests", "tap BadgeTap", "tap 15 3", "move Player -5 0", "tap BadgeTap", "move Player -8 0", "move Player -5 0",
                 "move Player 0 0", "move Player -8 0", "tap BadgeTap");
             Assert.Single(Regex.Matches(o, "QuestStarts QuestId=QueZ1Q1_02"));
             Assert.DoesNotContain("QuestSucceeds", o);
+            // once its quest has Started, the other badge answers its tap, and the badge named like it does not
+            o = Run.More("move Player 18 0", "tap 15 3");
+            Assert.Contains("QuestSucceeds QuestId=QueZ1Q2_02", o);
+            Assert.DoesNotContain("QueZ1Q1_02", o);
             o = Run.More("move Player 0 0", "tap BadgeTap", "tap BadgeTap");
             Assert.Single(Regex.Matches(o, "QuestSucceeds QuestId=QueZ1Q1_02"));
         }
@@ -53,10 +59,14 @@ namespace Tests
         }
 
         [Fact]
-        public void AtTheLimitWithNoCompletedBoxTheNewBoxIsStillAdded()
+        public void AtTheLimitWithNoCompletedBoxTheNewBoxIsStillAddedAndOverItACompletedOneIsDropped()
         {
             var o = Run.Scene("quests", "move Player 3 0", "move Player 9 0", "move Player -5 0", "show QuestList");
             Assert.Equal(3, Boxes(o));
+            o = Run.More("move Player 0 0", "tap BadgeTap", "move Player 12 0", "show QuestList");
+            Assert.Contains("QuestStarts QuestId=QueZ1Q2_01", o);
+            Assert.Equal(3, Boxes(o));
+            Assert.DoesNotContain("quest=QueZ1Q1_02", o);
         }
 
         [Fact]

@@ -48,10 +48,24 @@ namespace Example
             var sIdle = DialoguesSprite("SpeakerIdleIcon", iconZone.transform, "icon_dialog", 0, 2);
             var sTap = DialoguesSprite("SpeakerTapIcon", iconZone.transform, "icon_dialog_tap", 0, 2);
             iconZone.Add<CCDialogueActivatorTapIcon>(i => { i._dialogIcon = sIdle; i._dialogTapIcon = sTap; i._dialogActivatorTap = tap; });
+
+            // two passersby from one prefab (same name), each telling the generic story as its own character
+            foreach (var (x, who) in new[] { (14f, "EJ"), (17f, "Arianna") })
+            {
+                var passerby = Go("Passerby", null, x, 0);
+                passerby.Box(1, 2);
+                passerby.Add<CCDialogueActivatorTap>(t => { t.useGenericDialogKey = true; t._genericDialogKey = "DiaCutsceneIntro"; t._genericCharacterId = who; t.Set("_multipleActivations", true); });
+            }
         }
 
         [Scene("cutscene")]
-        static void Cutscene()
+        static void Cutscene() => Cutscene(false);
+
+        // The same cutscene with a loader that adds GUI_District_1 over it instead of replacing it.
+        [Scene("cutscene_additive")]
+        static void CutsceneAdditive() => Cutscene(true);
+
+        static void Cutscene(bool additive)
         {
             MainCamera();
             DialoguesManager();
@@ -77,7 +91,7 @@ namespace Example
                     new CutsceneDialogsManager.Action { tapCount = 1, componentsToToggle = new MonoBehaviour[] { fade } },
                     new CutsceneDialogsManager.Action { tapCount = 2, componentsToToggle = new MonoBehaviour[] { alarmSwitch } } }));
 
-            var loader = Go("SceneLoader").Add<LoadSceneWithDelay>(l => l.Set("delay", 20f).Set("sceneName", "GUI_District_1"));
+            var loader = Go("SceneLoader").Add<LoadSceneWithDelay>(l => l.Set("delay", 20f).Set("sceneName", "GUI_District_1").Set("additive", additive));
             var skipText = Go("SkipText", null, 0, -4).Add<TextMeshProUGUI>(t => { t.text = "Tocca ancora per saltare"; t.color = new Color(1, 1, 1, 0); });
             var skipFade = skipText.gameObject.Add<TweenAlpha>(t => { t.duration = 0.3f; t.enabled = false; });
             var skip = Go("SkipButton", null, 6, -4);

@@ -32,11 +32,18 @@ namespace Example
             var icon = Go("TapIcon", iconZone.transform, 0, 1.5f);
             icon.Add<SpriteRenderer>(r => r.sprite = Sprite("tap_icon"));
             iconZone.Add<CCQuestActivatorTapIcon>(c => { c._questTapIcon = icon; c._questActivatorTap = tap; });
+            // Another badge from the same prefab (same name) for the optional collect quest: off at start, switched on when
+            // a zone reports that quest Started.
+            var badge2 = Go("BadgeTap", null, 15, 3);
+            badge2.Box(1, 1);
+            badge2.Add<CCQuestActivatorTap>(t => t.Set("_eventType", CCQuestEventType.QuestSucceeds).Set("_questId", "QueZ1Q2_02").Set("_enableAtStart", false));
 
-            // A tutorial quest, an optional minigame quest (resolved by a QuestResolver) and a third storyline quest.
+            // A tutorial quest, an optional minigame quest (resolved by a QuestResolver) and two more storyline quests.
             QuestsZone("TutorialZone", 3, CCQuestEventType.QuestStarts, "QueZ1Q1_01");
             QuestsZone("MinigameZone", 6, CCQuestEventType.QuestStarts, "QueZ1Q4_01");
             QuestsZone("CyberbookZone", 9, CCQuestEventType.QuestStarts, "QueZ1Q3_01");
+            QuestsZone("FightZone", 12, CCQuestEventType.QuestStarts, "QueZ1Q2_01");
+            QuestsZone("CollectZone", 18, CCQuestEventType.Started, "QueZ1Q2_02");
             var resolver = Go("MinigameResolver");
             resolver.SetActive(false);
             resolver.Add<QuestResolver>(r => r.Set("_questId", "QueZ1Q4_01"));

@@ -60,9 +60,8 @@ namespace PrileRel.Cybercity
 		/// </summary>
 		protected override void OnTriggerTap(Collider2D collider)
 		{
-			// Only a hit collider whose name equals this object's collider name goes on; the match
-			// is by name, not by reference.
-			if (collider.name != this.GetComponent<Collider2D>().name)
+			// Only this object's own collider goes on, not another one that shares its name.
+			if (collider != this.GetComponent<Collider2D>())
 				return;
 
 			CCDialogueActivatorTap activator = collider.gameObject.GetComponent<CCDialogueActivatorTap>();
@@ -97,9 +96,10 @@ namespace PrileRel.Cybercity
 
 
 		/// <summary>
-		/// On each fixed update, checks whether this object has been tapped
+		/// On each frame, checks whether this object has been tapped (a press or release is seen only
+		/// in the frame it happens)
 		/// </summary>
-		private void FixedUpdate()
+		private void Update()
 		{
 			// _tapped stays set until the button is released, so holding the button handles a tap
 			// only once.
@@ -164,7 +164,8 @@ namespace PrileRel.Cybercity
 
         public string GetDialogId()
         {
-			return _dialogueId;
+			// The id the dialogue events carry: the generic key in generic mode.
+			return useGenericDialogKey ? _genericDialogKey : _dialogueId;
         }
     }
 }

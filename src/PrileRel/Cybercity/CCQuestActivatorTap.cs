@@ -94,6 +94,8 @@ namespace PrileRel.Cybercity
 		{
 			_collider = GetComponent<Collider2D>();
 			_enabled = _enableAtStart;
+			if (!_enableAtStart)
+				_collider.enabled = false;
 
 		}
 
@@ -104,9 +106,9 @@ namespace PrileRel.Cybercity
 		/// <param name="collider">The tapped collider.</param>
 		protected override void OnTriggerTap(Collider2D collider)
 		{
-			// Matches by GameObject name rather than reference, so any hit collider named like
-			// this one passes. Every activator sees every hit of every tap.
-			if (collider.name != GetComponent<Collider2D>().name)
+			// Every activator sees every hit of every tap, so only this zone's own collider passes,
+			// not another one that shares its name.
+			if (collider != GetComponent<Collider2D>())
 				return;
 
 			CCQuestActivatorTap zone = collider.gameObject.GetComponent<CCQuestActivatorTap>();
@@ -132,15 +134,15 @@ namespace PrileRel.Cybercity
 		}
 
 		/// <summary>
-		/// We use our fixed update to check whether the zone has been tapped.
+		/// We use our update to check whether the zone has been tapped, since a press or release is
+		/// seen only in the frame it happens.
 		/// </summary>
-		void FixedUpdate()
+		void Update()
 		{
 			if (_activated == true)
 				return;
 
-			// _tapped holds until the button is released, so one press raycasts at most once even
-			// when FixedUpdate runs several times in a frame.
+			// _tapped holds until the button is released, so one press raycasts at most once.
 			if (Input.GetMouseButtonDown(0) && !_tapped)
 			{
 				_tapped = true;

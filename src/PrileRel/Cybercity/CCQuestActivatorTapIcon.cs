@@ -82,8 +82,8 @@ namespace PrileRel.Cybercity
 
 		protected void OnTriggerStay2D(Collider2D collider)
 		{
-			// Repeats the enter logic every physics step while the player stays, so the icon comes
-			// back after a quest success hid it.
+			// Repeats the enter logic every physics step while the player stays. A quest success
+			// switches this zone off, so the icon it hid does not come back.
 			OnTriggerEnter2D(collider);
 		}
 
@@ -109,10 +109,13 @@ namespace PrileRel.Cybercity
 			switch (ccEvent.EventType)
 			{
 				case CCQuestEventType.QuestSucceeds:
-					// Only the tap's own quest hides the icon. The tap's collider is left as it
-					// is.
+					// Only the tap's own quest hides the icon, and switches this zone off until the
+					// tap is enabled again, so the player staying inside does not bring it back.
 					if (ccEvent.QuestId == _questActivatorTap.GetQuestId())
+					{
 						_questTapIcon.SetActive(false);
+						collide.enabled = false;
+					}
 
 					break;
 				default:

@@ -46,9 +46,9 @@ namespace PrileRel.Cybercity
 						return;
 					}
 					
-					// At the limit, the oldest completed box is dropped. If none is completed,
-					// nothing is removed and the new box is still added.
-					if (this.listOfQuest.Count == this.MaxNumOfCompletedBox)
+					// At or over the limit, the oldest completed box is dropped. If none is
+					// completed, nothing is removed and the new box is still added.
+					if (this.listOfQuest.Count >= this.MaxNumOfCompletedBox)
 					{
 						this.RemoveLastCompletedQuest();
 					}

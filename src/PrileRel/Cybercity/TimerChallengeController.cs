@@ -32,7 +32,7 @@ namespace PrileRel.Cybercity
         protected float alertTime = 4f;
         /// <summary>
         /// When true, OnEnable skips the CCLevelEvent subscription, and the timer only reacts to
-        /// level events after EnableTimer.
+        /// level events after EnableTimer, until DisableTimer.
         /// </summary>
         [Tooltip("Attivato tramite eventi o tramite script")]
         public bool scriptActivated;
@@ -48,6 +48,11 @@ namespace PrileRel.Cybercity
         protected float _timer;
         protected int _seconds;
         private bool warningAnimation;
+        /// <summary>
+        /// Set by EnableTimer and cleared by DisableTimer, so a script-activated timer listens to
+        /// level events only while enabled, and again when it is enabled after a disable.
+        /// </summary>
+        private bool _scriptListening;
         /// <summary>
         /// Captured in Awake before any tween runs, so ResetAnimation can restore the original text
         /// colour.
@@ -69,7 +74,7 @@ namespace PrileRel.Cybercity
 
         protected virtual void OnEnable()
         {
-            if (!scriptActivated)
+            if (!scriptActivated || _scriptListening)
             {
                 this.MMEventStartListening<CCLevelEvent>();
             }
@@ -78,7 +83,7 @@ namespace PrileRel.Cybercity
 
         protected virtual void OnDisable()
         {
-            if (!scriptActivated)
+            if (!scriptActivated || _scriptListening)
             {
                 this.MMEventStopListening<CCLevelEvent>();
             }
@@ -88,12 +93,14 @@ namespace PrileRel.Cybercity
         public virtual void EnableTimer()
         {
             // Needed only for script-activated timers. Otherwise OnEnable has already subscribed.
+            _scriptListening = true;
             this.MMEventStartListening<CCLevelEvent>();
             StartTimer();
         }
         
         public void DisableTimer()
         {
+            _scriptListening = false;
             this.MMEventStopListening<CCLevelEvent>();
             StopTimer();
         }

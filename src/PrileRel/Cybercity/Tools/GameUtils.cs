@@ -92,8 +92,8 @@ namespace PrileRel.Cybercity.Tools
             string lastLevelID = string.Empty;
             foreach (string levelID in GDELevelIds.List)
             {
-                //se il levelID ha la Z e contiene il Zone ID passato
-                if (levelID.Contains("Z" + zoneID))
+                //se il levelID ha la Z e contiene il Zone ID passato, seguito dalla Q
+                if (levelID.Contains("Z" + zoneID + "Q"))
                 {
                     lastLevelID = levelID;
                 }
@@ -110,8 +110,8 @@ namespace PrileRel.Cybercity.Tools
             string lastLevelID = string.Empty;
             foreach (string levelID in GDELevelIds.List)
             {
-                //se il levelID ha la Z e contiene il Zone ID passato
-                if (levelID.Contains("Z" + zoneID))
+                //se il levelID ha la Z e contiene il Zone ID passato, seguito dalla Q
+                if (levelID.Contains("Z" + zoneID + "Q"))
                 {
                     lastLevelID = levelID;
                     return lastLevelID;
