@@ -28,6 +28,14 @@ namespace Tests
             Assert.Contains("Firewall (inactive)", Run.More("call Spambot Kill", "call Spambot Kill", "call Spambot Kill", "show Firewall"));
         }
 
+        [Fact]
+        public void MrSpamLeavingTheShieldsBeforeTheBeamStartsPlaysNoBeam()
+        {
+            var o = Run.Scene("bosses", "wait 2.1", "call MrSpam TransitionToState Idle", "wait 1");
+            Assert.Contains("[brain] MrSpam -> Shield", o);
+            Assert.DoesNotContain("beam_", o);
+        }
+
         static T Decision<T>() where T : AIDecision
         {
             Engine.Reset();

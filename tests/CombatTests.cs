@@ -21,6 +21,7 @@ namespace Tests
             var o = Run.Scene("combat", "wait 1", "show");
             Assert.Matches(@"Robot \(2, 0\) .*health=30/30 .*robot_guard robot armor=2 walk=(1\.[789]\d*|2(\.[0-3]\d*)?) melee=10 state=Idle", o);
             Assert.Matches(@"Thug \(-14, 0\) .*health=40/40 .*thug human armor=1 walk=(1\.[6-9]\d*|2) melee=15 state=Idle", o);
+            Assert.Contains("robot_sentry robot armor=3 walk=1.5 melee=12", o);    // no walk speed in its data: the prefab's
             o = Run.More("call Player ShootStart", "wait 0.08", "show EmpShot", "wait 0.04", "show EmpShot", "wait 0.8", "show Robot");
             Assert.True(o.IndexOf("EmpShot (inactive)") < o.IndexOf("EmpShot (-5.2, 0.2) trigger"));   // it leaves after SpawnDelay
             Assert.Contains("health=22/30", o);                                   // (7 x 1.5 = 10) - 2

@@ -15,7 +15,9 @@ namespace Tests
             var o = Run.Scene("hazards", "wait 0.98", "show Laser");
             Assert.Contains("Laser (-6, 2) sound=stopped\n  EmitterTop (-6, 3.5) anim=deactivate\n  EmitterBottom (-6, 0.5) anim=deactivate\n", o);
             Assert.DoesNotContain("Beam", o);
-            Assert.Contains("anim=OFF", Run.More("wait 0.6", "show EmitterTop"));
+            o = Run.More("wait 0.6", "show EmitterTop", "show LaserGrid");
+            Assert.Contains("anim=OFF", o);
+            Assert.Contains("LaserGrid (-3, 1) sound=playing\n", o);                   // no emitters to read: switching on
             o = Run.More("wait 0.5", "show Laser");
             Assert.Contains("Laser (-6, 2) trigger sound=playing\n  EmitterTop (-6, 3.5) anim=activate", o);
             Assert.Contains("Beam (-6, 2) sprite=laser_beam", o);

@@ -15,7 +15,8 @@ namespace Tests
             At(o, "[zone] ZoneUsb Highlight color=RGBA(0.00, 1.00, 0.00");
             At(o, "[zone] ZoneLan Highlight");
             Assert.DoesNotContain("ZonePasskey Highlight", o);
-            Assert.True(At(o, "ZoneUsb CollideMismatch") < At(o, "ZoneUsb Collide color=RGBA(1.00, 0.00"));
+            Assert.DoesNotContain("ZoneUsb CollideMismatch", o);
+            At(o, "ZoneUsb Collide color=RGBA(1.00, 0.00");
             Assert.True(At(o, "EventType=OnDrop DropZone=ZoneUsb") < At(o, "ItemUsed TargetInventoryName=BackpackInventory EventItem=item_connector_usb"));
             At(o, "EventType=DropOk");
             At(o, "[hud] SlotConnectorQuantity shown");
@@ -24,6 +25,8 @@ namespace Tests
             At(o, "ZoneUsbAction (4, -2) sprite=drop_complete\n");
             At(o, "ZoneUsbPlug (4, -2) sprite=plug_item_connector_usb\n");
             At(o, "    ZoneUsbOk ");
+            o = Run.More("call SlotConnector set_item Pack/item_passkey_blue", "show SlotConnector");   // a single item: no count
+            At(o, "SlotConnectorQuantity (-5.6, 3.6) text=\"\"\n");
         }
 
         [Fact]
@@ -69,6 +72,10 @@ namespace Tests
             o = Run.More("wait 18", "call Player UseKit Tech", "show Player");
             Assert.True(At(o, "Deactivate") < At(o, "Activate"));
             At(o, "kit=Tech remaining=11.98");
+            // The slot follows Player2's attack kit started after it; the player's tech kit ending first leaves it running.
+            o = Run.More("call Player2 UseKit Attack", "wait 15", "show KitTimer");
+            At(o, "Deactivate EventVO={actor=Player}");
+            At(o, "KitTimer (6, 3.4) text=\"00':02\"");
         }
     }
 }

@@ -63,5 +63,13 @@ namespace Tests
             Assert.DoesNotContain("PickedItem=Jammer", o);
             Assert.Contains("content=[weapon_pistol x1, ammo_pistol x10, weapon_emp x1]", o);
         }
+
+        [Fact]
+        public void WeaponPickupBackAfterTheRespawnGivesItsWeaponAgain()
+        {
+            var o = Run.Scene("pickups", "wait 0.02", "move Player 2 -3", "call Player Kill", "wait 2.1", "move Player 2 -3", "show WeaponInventory");
+            Assert.Contains("[event] CorgiEngineEvent EventType=Respawn", o);
+            Assert.Contains("content=[weapon_emp x1, weapon_emp x1, -]", o);
+        }
     }
 }

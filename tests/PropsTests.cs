@@ -56,8 +56,9 @@ namespace Tests
         [Fact]
         public void SceneryAnimatesOnCue()
         {
-            // The silhouette starts hidden and fades in over 2 s; the sky plane follows the camera.
-            var o = Run.Scene("props", "show Silhouette", "wait 2.5", "show Silhouette", "move \"Main Camera\" 8 2", "show SkyPlane");
+            // The silhouette starts hidden, showing the attachments it picked, and fades in over 2 s; the sky plane follows the camera.
+            var o = Run.Scene("props", "seed 4", "load props", "show Silhouette", "wait 2.5", "show Silhouette", "move \"Main Camera\" 8 2", "show SkyPlane");
+            Assert.Contains("skeleton=silhouette_woman alpha=0 slots=hat,suit\n", o);
             Assert.Matches("alpha=0 slots=.*\n(.|\n)*alpha=1 slots=", o);
             Assert.Contains("sky tint=RGBA(0.20, 0.10, 0.40, 1.00) exposure=0.6 camera=(8, 2)", o);
             o = Run.More("show HoloTerminal", "call HoloTerminal ShowHolo", "wait 0.5", "show HoloTerminal", "call HoloTerminal HideHolo", "wait 0.5", "show HoloTerminal");

@@ -1,5 +1,5 @@
 // Scene `combat`: a player whose projectile weapon fires EMP ammo, a robot and a human enemy from the game data, a kill
-// counter that opens the door when both are dead, and a prop enemy behind the robot.
+// counter that opens the door when both are dead, a prop enemy behind the robot and a sentry past the door.
 using System.Collections.Generic;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
@@ -115,6 +115,8 @@ namespace Example
             enemyDeath.Add<CCEnemyDeathEffect>();
             var robot = Combat.Enemy("Robot", "robot_guard", 2, true, enemyDeath, "guard_red", "guard_blue");
             var thug = Combat.Enemy("Thug", "thug", -14, false, enemyDeath);
+            // Past the door, a sentry whose data leaves the walk speed to its prefab.
+            Combat.Enemy("Sentry", "robot_sentry", 22, true, enemyDeath).GetComponent<CharacterHorizontalMovement>().WalkSpeed = 1.5f;
 
             var prop = Go("SpamTurret", null, 6, 0);
             prop.Box(1, 1);

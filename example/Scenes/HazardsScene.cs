@@ -1,6 +1,7 @@
-// Scene `hazards`: a timed laser, an intermittent obstacle, a falling crate over a floor, a player-only DestroyOnCollide,
-// two challenge traps with their restorer, an action counter fed by an action zone, a looping sound out of view, a picker
-// smoke, random-sprite tiles, an alpha-threshold button, an alarm played on enable and the achievements rules asset.
+// Scene `hazards`: a timed laser, a laser grid without emitters, an intermittent obstacle, a falling crate over a floor,
+// a player-only DestroyOnCollide, two challenge traps with their restorer, an action counter fed by an action zone, a
+// looping sound out of view, a picker smoke, random-sprite tiles, an alpha-threshold button, an alarm played on enable and
+// the achievements rules asset.
 using System.Collections.Generic;
 using MoreMountains.CorgiEngine;
 using PrileRel.Cybercity;
@@ -45,6 +46,13 @@ namespace Example
             beam.Add<SpriteRenderer>(r => r.sprite = Sprite("laser_beam"));
             laser.Add<CCTimedLaserEffects>(l => l.Set("timeInterval", 1f).Set("loopTime", -1).Set("gameobjects", new List<GameObject> { beam })
                 .Set("skeletons", skeletons).Set("colliders", new List<Collider2D> { hitbox }).Set("laserSfx", new AudioClip("sfx_laser_loop")));
+
+            // a laser grid without emitters: only its beam flips, with the same hum
+            var grid = Go("LaserGrid", null, -3, 1);
+            var gridBeam = Go("GridBeam", grid.transform);
+            gridBeam.Add<SpriteRenderer>(r => r.sprite = Sprite("laser_beam"));
+            grid.Add<CCTimedLaserEffects>(l => l.Set("timeInterval", 1f).Set("loopTime", -1).Set("gameobjects", new List<GameObject> { gridBeam })
+                .Set("skeletons", new List<SkeletonAnimation>()).Set("colliders", new List<Collider2D>()).Set("laserSfx", new AudioClip("sfx_laser_loop")));
 
             // an obstacle that flickers: 0.5 s, then 1 s, and again
             var obstacle = Go("Obstacle", null, -4, -3);

@@ -1,5 +1,5 @@
 // Scene `inventory`: HUD slots with a connector and a passkey (backpack) to drag onto drop zones in the level, and a timed
-// attack kit slot that the player's CCCharacterUseKit runs for the kit's duration.
+// attack kit slot that the player's CCCharacterUseKit runs for the kit's duration; a second player with its own kits.
 using System;
 using System.Linq;
 using MoreMountains.CorgiEngine;
@@ -65,6 +65,12 @@ namespace Example
             p.Box(1, 2, false);
             p.Add<CCCharacter>(c => c.CharacterType = Character.CharacterTypes.Player);
             p.Add<CCCharacterUseKit>();
+            // A second player (as Corgi allows) with its own kits.
+            var p2 = Go("Player2", null, -8, -4.5f);
+            p2.tag = "Player";
+            p2.Box(1, 2, false);
+            p2.Add<CCCharacter>(c => c.CharacterType = Character.CharacterTypes.Player);
+            p2.Add<CCCharacterUseKit>();
         }
 
         static T InventoryItemAsset<T>(string id, string inventory, string folder) where T : InventoryItem

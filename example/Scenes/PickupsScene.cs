@@ -120,7 +120,10 @@ namespace Example
             Pickups.Weapon("Pistol2", -2.5f, pistol, 1);
             Pickups.Weapon("Ammo", -1, ammo, 10);
             Pickups.Weapon("Ammo2", 0.5f, ammo, 10);
-            Pickups.Weapon("Emp", 2, emp, 1);
+            // The EMP may be held twice, and its pickup comes back when the player respawns.
+            var empPickup = Pickups.Pickup("Emp", 2, -3, emp.Icon.name);
+            empPickup.Add<AutoRespawn>();
+            empPickup.Add<CCInventoryPickableItem>(p => { p.Item = emp; p.Quantity = 1; p.quantitySameWeapon = 2; });
             Pickups.Weapon("Jammer", 3.5f, jammer, 1);
         }
     }

@@ -39,6 +39,7 @@ namespace GameDataEditor
         public const string Enemies_spambot = "spambot";
         public const string Enemies_thug = "thug";
         public const string Enemies_cracker = "cracker";
+        public const string Enemies_robot_sentry = "robot_sentry";
 
         public const string Allies_ej = "ej";
         public const string Allies_z1_npc1 = "z1_npc1";

@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime (Spine, Spine.Unity): skeleton data (slots, skins, attachments, animations), a skeleton
-// with colour and skin, an AnimationState playing and queueing animations on tracks in time, and the Unity components.
+// with colour, skin and attachments, an AnimationState playing and queueing animations on tracks in time, and the Unity components.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -83,6 +83,12 @@ namespace Spine
         {
             Skin = skin;
             foreach (var s in Slots) { var a = skin?.GetAttachment(s.Data.index, s.Data.AttachmentName); if (a != null) s.Attachment = a; }
+        }
+        public void SetAttachment(string slotName, string attachmentName)
+        {
+            var slot = Slots.Find(s => s.Data.Name == slotName) ?? throw new ArgumentException("Slot not found: " + slotName, nameof(slotName));
+            slot.Attachment = attachmentName == null ? null : Skin?.GetAttachment(slot.Data.index, attachmentName) ?? Data.DefaultSkin?.GetAttachment(slot.Data.index, attachmentName)
+                ?? throw new ArgumentException("Attachment not found: " + attachmentName, nameof(attachmentName));
         }
         public void SetSlotsToSetupPose()
         {

@@ -300,7 +300,7 @@ namespace UnityEngine
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         // Unity's built-in layers, then the project's (C.LAYER_*) from 8; other names are -1
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "Platforms", "Player", "Volumes", "OneWayPlatforms", "Projectiles", "LevelBounds", "Ladders", "PlayerProjectiles", "MovingObjects",
+            "Platforms", "Player", "Volumes", "OneWayPlatforms", "Projectiles", "Enemies", "Ladders", "PlayerProjectiles", "MovingObjects",
             "MovingPlatforms", "Foreground", "MovingOneWayPlatforms", "NoCollision", "Background", "Friendlies", "Invulnerable", "PlatformsPlayerOnly" };
         public static int NameToLayer(string n) => string.IsNullOrEmpty(n) ? -1 : names.IndexOf(n);
         public static string LayerToName(int l) => l >= 0 && l < names.Count ? names[l] : "";

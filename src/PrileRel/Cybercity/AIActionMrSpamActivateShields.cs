@@ -88,7 +88,10 @@ namespace PrileRel.Cybercity
                 _health.Invulnerable = false;
             }
             _character.CharacterAnimator.SetTrigger(shieldOffParameter);
-            // Stops the looping source that PlayLoopSfx stored.
+            // Cancels the beam sounds still pending and stops the looping source that PlayLoopSfx
+            // stored.
+            CancelInvoke(nameof(PlayBeamOnSfx));
+            CancelInvoke(nameof(PlayLoopSfx));
             CCSoundManager.Instance.StopLoopingSound(_loopAudioSource);
         }
     }

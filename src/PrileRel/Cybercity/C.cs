@@ -109,7 +109,7 @@ namespace PrileRel.Cybercity
 		public const string LAYER_VOLUMES             = "Volumes";
 		public const string LAYER_ONE_WAY_PLATFORMS   = "OneWayPlatforms";
 		public const string LAYER_PROJECTILES         = "Projectiles";
-		public const string LAYER_ENEMIES             = "LevelBounds";
+		public const string LAYER_ENEMIES             = "Enemies";
 		public const string LAYER_LADDERS             = "Ladders";
 		public const string LAYER_PLAYER_PROJECTILES  = "PlayerProjectiles";
 		public const string LAYER_MOVING_OBJECTS      = "MovingObjects";

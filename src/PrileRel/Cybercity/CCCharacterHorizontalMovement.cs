@@ -36,9 +36,9 @@ namespace PrileRel.Cybercity
             {
                 this._stepSfxIntervalCount = this.StepSfxInterval;
 
-                // A new step only plays once _abilityInProgressSfx is null. The list must not be
-                // empty, or the random index throws.
-                if (this._abilityInProgressSfx == null)
+                // A new step only plays once _abilityInProgressSfx is null, and only from a list
+                // that is not empty.
+                if (this._abilityInProgressSfx == null && this.TouchTheGroundSfxList.Length > 0)
                 {
                     this._abilityInProgressSfx = SoundManager.Instance.PlaySound(this.TouchTheGroundSfxList[UnityEngine.Random.Range(0, this.TouchTheGroundSfxList.Length)], this.transform.position, false);
                 }

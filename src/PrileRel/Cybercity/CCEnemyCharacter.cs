@@ -129,7 +129,7 @@ namespace PrileRel.Cybercity
             this.Data = CCLevelToolbox.Instance.GetEnemyData(this._enemyId);
 
             this._horizontalMovement = this.gameObject.GetComponentNoAlloc<CharacterHorizontalMovement>();
-            if (this._horizontalMovement != null)
+            if (this._horizontalMovement != null && this.Data.walkSpeed > 0f)
             {
                 this._horizontalMovement.WalkSpeed = this.Data.walkSpeed;
 

@@ -52,6 +52,7 @@ namespace PrileRel.Cybercity
                 .SetDelay(1.4f)
                 .SetEase(Ease.InOutExpo)
                 .SetLoops(5, LoopType.Yoyo)
+                .SetTarget(this)
                 .OnUpdate(this.OnColorUpdate);
         }
 
@@ -68,11 +69,12 @@ namespace PrileRel.Cybercity
         }
 
         /// <summary>
-        /// Restores the start color so a reused enemy isn't left invisible, then removes only this
-        /// component.
+        /// Stops the blink and restores the start color so a reused enemy isn't left invisible,
+        /// then removes only this component.
         /// </summary>
         private void OnDisable()
         {
+            DOTween.Kill(this);
             if (this._animator != null)
             {
                 this._animator.skeleton.SetColor(this._startColor);

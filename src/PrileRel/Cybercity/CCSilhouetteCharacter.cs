@@ -72,7 +72,7 @@ namespace PrileRel.Cybercity
                 // The fade-in and fade-out each take 2 seconds, and each is followed by a random
                 // hold of 5 to 20 seconds by default, which also covers the fade.
                 DOTween.ToAlpha(() => this._color, x => this._color = x, 1f, 2f)
-                    .SetEase(Ease.InOutExpo).OnUpdate(() =>
+                    .SetEase(Ease.InOutExpo).SetTarget(this).OnUpdate(() =>
                 {
                     this.OnColorUpdate();
                 });
@@ -80,13 +80,22 @@ namespace PrileRel.Cybercity
                 yield return new WaitForSeconds(Random.Range(this._minFadeTime, this._maxFadeTime));
 
                 DOTween.ToAlpha(() => this._color, x => this._color = x, 0f, 2f)
-                    .SetEase(Ease.InOutExpo).OnUpdate(() =>
+                    .SetEase(Ease.InOutExpo).SetTarget(this).OnUpdate(() =>
                     {
                         this.OnColorUpdate();
                     }).OnComplete(() => this.RandomizeCharacter());
 
                 yield return new WaitForSeconds(Random.Range(this._minFadeTime, this._maxFadeTime));
             }
+        }
+
+        /// <summary>
+        /// Stops the fades; OnEnable starts them again.
+        /// </summary>
+        private void OnDisable()
+        {
+            this.StopCoroutine("StartFadeSequence");
+            DOTween.Kill(this);
         }
 
         private void OnColorUpdate()
@@ -117,7 +126,7 @@ namespace PrileRel.Cybercity
             {
                 var attachmentList = new System.Collections.Generic.List<Spine.Attachment>();
                 defaultSkin.FindAttachmentsForSlot(slot.index, attachmentList);
-                slot.AttachmentName = attachmentList[Random.Range(0, attachmentList.Count)].Name;
+                this._skeletonAnimator.skeleton.SetAttachment(slot.Name, attachmentList[Random.Range(0, attachmentList.Count)].Name);
             }
 
             // Set hidden again because the rebuilt skeleton comes back at full alpha.

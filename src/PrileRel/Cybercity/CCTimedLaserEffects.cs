@@ -80,8 +80,13 @@ namespace PrileRel.Cybercity
 
         public void StartEffect()
         {   
+            // A restart replaces the previous tween and looping source.
+            if (currentAnimation != null)
+                currentAnimation.Kill();
+
             if (laserSfx != null)
             {
+                CCSoundManager.Instance.StopLoopingSound(laserAudioSource);
                 // The source is created looping and stopped at once, so it is ready to Play on a
                 // later toggle without being created again.
                 laserAudioSource = CCSoundManager.Instance.PlaySound(laserSfx, transform.position, sfxVolume, true);
@@ -117,10 +122,10 @@ namespace PrileRel.Cybercity
                    }
 
                    // This reads the first skeleton before the loop below changes its animation.
-                   // "ON" means the laser is about to switch off, so the sound stops. Otherwise
-                   // the laser is switching on, and the sound plays only when it is on screen.
-                   // This requires at least one skeleton.
-                   bool toActive = skeletons[0].AnimationName == "ON";
+                   // "ON" means the laser is about to switch off, so the sound stops. Otherwise,
+                   // or without skeletons, the laser is switching on, and the sound plays only
+                   // when it is on screen.
+                   bool toActive = skeletons.Count > 0 && skeletons[0].AnimationName == "ON";
 
                    Transform myTransform = transform;
 
@@ -163,6 +168,12 @@ namespace PrileRel.Cybercity
         public void StopEffect()
         {
             currentAnimation.Pause();
+        }
+
+        private void OnDestroy()
+        {
+            if (currentAnimation != null)
+                currentAnimation.Kill();
         }
 
         /// <summary>

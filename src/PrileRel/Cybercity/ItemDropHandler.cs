@@ -247,12 +247,11 @@ namespace PrileRel.Cybercity
             if (!DropEnabled)
                 return;
 
-            // A drop-zone collision with a same-type item first moves to CollideMismatch. If the
-            // ID also matches, the switch below then moves it on to Collide, so a matching item
-            // fires the mismatch action and then the collision action. An item of the same type
-            // but a different ID stays in CollideMismatch.
+            // A drop-zone collision with an item of the same type but a different ID moves to
+            // CollideMismatch. A matching item moves to Collide in the switch below.
             if (ccDropEvent.DropZone == this.gameObject &&
                     ccDropEvent.EventType == CCDropEventType.OnCollide &&
+                    ccDropEvent.ItemDropped.item.ItemID != ConnectedItemId &&
                     CheckTypeCompatibility(ccDropEvent.ItemDropped.item.ItemID)
                 )
             {
@@ -378,6 +377,10 @@ namespace PrileRel.Cybercity
                 if (_quantityText != null && _item.Quantity > 1)
                 {
                     _quantityText.text = string.Format("x{0}", _item.Quantity);
+                }
+                else if (_quantityText != null)
+                {
+                    _quantityText.text = string.Empty;
                 }
                 
             }
@@ -544,7 +547,7 @@ namespace PrileRel.Cybercity
                     break;
             }
             // The icon's alpha swings between its current value and 0.8 every 0.9 s forever (-1
-            // loops, yoyo). It is stopped only by pausing its target in PowerUpDeactivated.
+            // loops, yoyo). It is stopped only by killing its target's tweens in PowerUpDeactivated.
             _imageIcon.DOFade(0.8f, 0.9f)
                 .SetEase(Ease.InSine)
                 .SetLoops(-1, LoopType.Yoyo)
@@ -573,18 +576,18 @@ namespace PrileRel.Cybercity
 
         private void PowerUpDeactivated(CCKitEvent cckitEvent)
         {
-            // Pausing by target halts the endless fade. The zero-duration fade then snaps alpha
+            // Killing by target ends the endless fade. The zero-duration fade then snaps alpha
             // back at once.
-            DOTween.Pause(_imageIcon);
+            DOTween.Kill(_imageIcon);
             _imageIcon.DOFade(1f, 0f);
-            DOTween.Pause(timerLabelGlowed.GetComponent<CanvasGroup>());
+            DOTween.Kill(timerLabelGlowed.GetComponent<CanvasGroup>());
             timerLabelGlowed.GetComponent<CanvasGroup>().DOFade(0f, 0f);
-            isRunning = false;
             ItemEndTimer.Invoke(_item);
-            // Only the item bound to the deactivating actor stops its timer and hides. Other
-            // instances still get the fade reset and ItemEndTimer above.
+            // Only the item bound to the deactivating actor stops running, stops its timer and
+            // hides. Other instances still get the fade reset and ItemEndTimer above.
             if (_characterKit == cckitEvent.EventVO.actor)
             {
+                isRunning = false;
                 _characterKit = null;
                 StopCoroutine("timer");
                 DisableItem();
@@ -594,8 +597,8 @@ namespace PrileRel.Cybercity
         #region events
         /// <summary>
         /// Every timed item receives every kit event. Only the actor comparisons in
-        /// PowerUpActivated and PowerUpDeactivated tell them apart, so isRunning and the fade reset
-        /// change on all instances.
+        /// PowerUpActivated and PowerUpDeactivated tell them apart, so isRunning on Activate and the
+        /// fade reset change on all instances.
         /// </summary>
         public void OnMMEvent(CCKitEvent ccKitEvent)
         {

@@ -15,8 +15,8 @@ namespace PrileRel.Cybercity
     public class CCInventoryPickableItem : MoreMountains.CorgiEngine.InventoryPickableItem
     {
         /// <summary>
-        /// Filled from the inventory's starting ammo when the target inventory is ready; respawn
-        /// resets Quantity to this value.
+        /// The pickup's own Quantity, and for ammo the inventory's starting ammo once the target
+        /// inventory is ready; respawn resets Quantity to this value.
         /// </summary>
         [ReadOnly]
         [SerializeField]
@@ -44,6 +44,7 @@ namespace PrileRel.Cybercity
             _autoRespawn = GetComponent<AutoRespawn>();
             _spriteRenderer = GetComponent<SpriteRenderer>();
             _collider = GetComponent<Collider2D>();
+            _initialQuantity = Quantity;
         }
 
         private void OnEnable()
@@ -90,8 +91,6 @@ namespace PrileRel.Cybercity
 
         protected void ObjectRespawn()
         {
-            // Before the inventory loads this is still zero, so an early respawn empties the
-            // pickup.
             Quantity = _initialQuantity;
             EnableObject();
         }
