@@ -23,13 +23,13 @@ namespace Example
             var digit = Prefab("Digit");
             digit.Add<SpriteRenderer>();
             var flash = digit.Add<TweenAlpha>(t => { t.from = 1f; t.to = 0f; t.duration = 0.3f; t.enabled = false; });
-            digit.Add<CCDeviceimmunisationDigit>(d => d.Set("_regularColor", new Color(0.2f, 1f, 0.4f, 1f)).Set("_infectedColor", Color.red)
+            digit.Add<CCDeviceImmunisationDigit>(d => d.Set("_regularColor", new Color(0.2f, 1f, 0.4f, 1f)).Set("_infectedColor", Color.red)
                 .Set("_sprites", ImmunisationSprites("digit_", 10)).Set("_infectedSprites", ImmunisationSprites("virus_", 3)).Set("tweenAlpha", flash));
 
             // The column prefab: its box covers all its rows (row i sits at local y = -i) to take the taps.
             var column = Prefab("DigitColumn");
             column.Add<BoxCollider2D>(b => { b.size = new Vector2(1, rows); b.offset = new Vector2(0, -(rows - 1) / 2f); b.isTrigger = true; });
-            var columnPrefab = column.Add<CCDeviceImmunisationDigitColumn>(c => c.Set("_digitPrefab", digit.GetComponent<CCDeviceimmunisationDigit>())
+            var columnPrefab = column.Add<CCDeviceImmunisationDigitColumn>(c => c.Set("_digitPrefab", digit.GetComponent<CCDeviceImmunisationDigit>())
                 .Set("_minFallSpeed", 0.1f).Set("_maxFallSpeed", 0.13f));
 
             var game = Go("DeviceImmunisation");

@@ -8,7 +8,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
     /// transparent.
     /// </summary>
     [RequireComponent(typeof(SpriteRenderer))]
-    public class CCDeviceimmunisationDigit : MonoBehaviour
+    public class CCDeviceImmunisationDigit : MonoBehaviour
     {
         #region Serialized Fields
 

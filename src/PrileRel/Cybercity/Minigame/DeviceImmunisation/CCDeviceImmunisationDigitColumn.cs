@@ -14,7 +14,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		[SerializeField]
 		[Header("Main Settings")]
-		CCDeviceimmunisationDigit _digitPrefab;
+		CCDeviceImmunisationDigit _digitPrefab;
 
 		[SerializeField]
 		float _minFallSpeed = 0.1f;
@@ -26,7 +26,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		#region non-Serialized Fields
 
-		System.Collections.Generic.List<CCDeviceimmunisationDigit> _digitList;
+		System.Collections.Generic.List<CCDeviceImmunisationDigit> _digitList;
 		public bool Infected { get; private set; }
 
 		private int _columnIndex;
@@ -49,9 +49,9 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 			rowCount = 0;
 			_columnIndex = columnIndex;
 			
-			_digitList = new System.Collections.Generic.List<CCDeviceimmunisationDigit>();
+			_digitList = new System.Collections.Generic.List<CCDeviceImmunisationDigit>();
 
-			CCDeviceimmunisationDigit digit;
+			CCDeviceImmunisationDigit digit;
 			for (int i = 0; i < numRows; i++)
 			{
 				digit = Instantiate(_digitPrefab);
