@@ -892,10 +892,10 @@ namespace MoreMountains.CorgiEngine
     }
 
     // Casts a line of DetectionDistance; a player Character hit on TargetLayer becomes the brain's Target.
-    // Front: the facing side; Both/BothDirections: left and right; RightOnly: world right.
+    // Front: the facing side; Both: left and right.
     public class AIDecisionDetectTargetLine : AIDecision
     {
-        public enum DetectionDirections { Front, Both, BothDirections, RightOnly }
+        public enum DetectionDirections { Front, Both }
         public DetectionDirections DetectionDirection = DetectionDirections.Front;
         public float DetectionDistance = 10f;
         public LayerMask TargetLayer = -1;
@@ -915,7 +915,6 @@ namespace MoreMountains.CorgiEngine
             switch (DetectionDirection)
             {
                 case DetectionDirections.Front: return Detect(right ? Vector2.right : Vector2.left);
-                case DetectionDirections.RightOnly: return Detect(Vector2.right);
                 default: return Detect(Vector2.right) || Detect(Vector2.left);
             }
         }

@@ -180,8 +180,8 @@ namespace PrileRel.Cybercity
                     }
                 }
 
-                // Without detectBothDirections the enemy only looks right.
-                this._aiDecisionDetectTargetLine.DetectionDirection = this.Data.detectBothDirections ? AIDecisionDetectTargetLine.DetectionDirections.BothDirections : AIDecisionDetectTargetLine.DetectionDirections.RightOnly;
+                // Without detectBothDirections the enemy only looks the way it faces.
+                this._aiDecisionDetectTargetLine.DetectionDirection = this.Data.detectBothDirections ? AIDecisionDetectTargetLine.DetectionDirections.Both : AIDecisionDetectTargetLine.DetectionDirections.Front;
             }
 
             this._aiDecisionDistanceToTarget = this.gameObject.GetComponentNoAlloc<AIDecisionDistanceToTarget>();
