@@ -226,14 +226,14 @@ public class CCCircuitFixerTile : SerializedMonoBehaviour
     /// completed.
     /// </summary>
     public bool Completed() {
-        bool wifi = false;
+        bool anyActive = false;
         foreach (var item in traces.Values) {
             if (item.isActiveAndEnabled) {
-                wifi = true;
+                anyActive = true;
                 if (!item.Filled) return false;
             }
         }
-        if (!wifi) return false;
+        if (!anyActive) return false;
 
         return true;
     }

@@ -38,8 +38,8 @@ public class CCSpamBossBotnetAttack : MonoBehaviour, MMEventListener<CCLevelEven
     private int getSpawnNumer()
     {
         // Integer math: 79 of 100 gives 79, which gives 2 spawns.
-        int attackPercent = armoredHealth.CurrentHealth * 100 / armoredHealth.MaximumHealth;
-        return (attackPercent >= 80 ? 1 : attackPercent >= 40 ? 2 : 3);
+        int healthPercent = armoredHealth.CurrentHealth * 100 / armoredHealth.MaximumHealth;
+        return (healthPercent >= 80 ? 1 : healthPercent >= 40 ? 2 : 3);
     }
 
     public void StartAttack()

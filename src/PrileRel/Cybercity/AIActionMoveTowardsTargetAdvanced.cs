@@ -54,9 +54,9 @@ namespace PrileRel.Cybercity
             // The ray starts half the collider width plus HoleDetectionOffset.x ahead in the
             // facing direction. Example: width 2, offset 0.5, facing right at x 10 gives x 11.5.
             Vector2 rayOriginHole = new Vector2(transform.position.x + Direction.x * (HoleDetectionOffset.x + Mathf.Abs(gameObject.GetComponent<BoxCollider2D>().bounds.size.x) / 2), transform.position.y + HoleDetectionOffset.y - transform.localScale.y / 2);
-            RaycastHit2D hitPlatformLeft = MMDebug.RayCast(rayOriginHole, -transform.up, HoleDetectionRaycastLength,
+            RaycastHit2D hitPlatformAhead = MMDebug.RayCast(rayOriginHole, -transform.up, HoleDetectionRaycastLength,
                 _controller.PlatformMask | _controller.MovingPlatformMask | _controller.OneWayPlatformMask | _controller.MovingOneWayPlatformMask, Color.gray, true);
-            if (!hitPlatformLeft)
+            if (!hitPlatformAhead)
             {
                 _characterHorizontalMovement.SetHorizontalMove(0);
             }

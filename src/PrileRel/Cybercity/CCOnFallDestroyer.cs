@@ -27,10 +27,10 @@ namespace PrileRel.Cybercity
 
             // These are layer indices, not bitmasks, so they are compared straight to
             // GameObject.layer.
-            var groundMask = LayerMask.NameToLayer("Platforms");
-            var oneWayMask = LayerMask.NameToLayer("OneWayPlatforms");
+            var platformsLayer = LayerMask.NameToLayer("Platforms");
+            var oneWayPlatformsLayer = LayerMask.NameToLayer("OneWayPlatforms");
 
-            if (collision.gameObject.layer != groundMask && collision.gameObject.layer != oneWayMask)
+            if (collision.gameObject.layer != platformsLayer && collision.gameObject.layer != oneWayPlatformsLayer)
                 return;
 
             // Turning off colliders and simulation stops any more collisions from starting the

@@ -58,14 +58,14 @@ namespace PrileRel.Cybercity
             {
                 // Parented to this object's parent, so the text outlives this pickup being
                 // deactivated.
-                TextMeshPro tmGo = Instantiate<TextMeshPro>(textSeconds, this.transform.parent);
-                tmGo.transform.position = this.transform.position;
+                TextMeshPro secondsText = Instantiate<TextMeshPro>(textSeconds, this.transform.parent);
+                secondsText.transform.position = this.transform.position;
                 // For example, secondsToAdd 5 shows "+5sec".
-                tmGo.text = string.Format("+{0}sec", this.secondsToAdd);
-                tmGo.transform.DOMoveY(tmGo.transform.position.y + 1, 1);
+                secondsText.text = string.Format("+{0}sec", this.secondsToAdd);
+                secondsText.transform.DOMoveY(secondsText.transform.position.y + 1, 1);
                 // Two yoyo loops fade in over 1 s and back out over 1 s, then destroy the text.
                 // The rise of one unit lasts only the first second.
-                tmGo.DOFade(1, 1).SetLoops(2, LoopType.Yoyo).SetEase(Ease.OutQuad).OnComplete(()=> Destroy(tmGo.gameObject));
+                secondsText.DOFade(1, 1).SetLoops(2, LoopType.Yoyo).SetEase(Ease.OutQuad).OnComplete(()=> Destroy(secondsText.gameObject));
             }
         }
         

@@ -115,9 +115,9 @@ namespace PrileRel.Cybercity
                    }
                    if (colliders.Count > 0)
                    {
-                       foreach (Collider2D go in colliders)
+                       foreach (Collider2D laserCollider in colliders)
                        {
-                           go.enabled = !go.enabled;
+                           laserCollider.enabled = !laserCollider.enabled;
                        }
                    }
 
@@ -125,7 +125,7 @@ namespace PrileRel.Cybercity
                    // "ON" means the laser is about to switch off, so the sound stops. Otherwise,
                    // or without skeletons, the laser is switching on, and the sound plays only
                    // when it is on screen.
-                   bool toActive = skeletons.Count > 0 && skeletons[0].AnimationName == "ON";
+                   bool switchingOff = skeletons.Count > 0 && skeletons[0].AnimationName == "ON";
 
                    Transform myTransform = transform;
 
@@ -134,11 +134,11 @@ namespace PrileRel.Cybercity
                    if (_audioCheckPosition != null)
                        myTransform = _audioCheckPosition;
 
-                   if (laserAudioSource != null && toActive)
+                   if (laserAudioSource != null && switchingOff)
                    {
                        laserAudioSource.Stop();
                    }
-                   else if (laserAudioSource != null && !toActive && GameUtils.IsElementVisibleByCamera(myTransform))
+                   else if (laserAudioSource != null && !switchingOff && GameUtils.IsElementVisibleByCamera(myTransform))
                    {
                        laserAudioSource.Play();
                    }
@@ -156,7 +156,7 @@ namespace PrileRel.Cybercity
                            }
                            else
                            {
-                               toActive = false;
+                               switchingOff = false;
                                skeleton.AnimationState.SetAnimation(0, "activate", false);
                                skeleton.AnimationState.AddAnimation(0, "ON", true, 0);
                            }
@@ -187,9 +187,9 @@ namespace PrileRel.Cybercity
 
                 skeleton.gameObject.SetActive(false);
             }
-            foreach (Collider2D go in colliders)
+            foreach (Collider2D laserCollider in colliders)
             {
-                go.enabled = false;
+                laserCollider.enabled = false;
             }
         }
     }

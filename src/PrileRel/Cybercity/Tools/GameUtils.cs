@@ -107,17 +107,17 @@ namespace PrileRel.Cybercity.Tools
         public static string GetFirstLevelByZone(string zoneID)
         {
             zoneID = zoneID.ToUpper();
-            string lastLevelID = string.Empty;
+            string firstLevelID = string.Empty;
             foreach (string levelID in GDELevelIds.List)
             {
                 //se il levelID ha la Z e contiene il Zone ID passato, seguito dalla Q
                 if (levelID.Contains("Z" + zoneID + "Q"))
                 {
-                    lastLevelID = levelID;
-                    return lastLevelID;
+                    firstLevelID = levelID;
+                    return firstLevelID;
                 }
             }
-            return lastLevelID;
+            return firstLevelID;
         }
 
         public static bool CheckIfLevelExist(string levelName)
