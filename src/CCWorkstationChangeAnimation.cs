@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class CCWorkstationChangeAnimation : MonoBehaviour
 {
-    public CCWorkstationChangeAnimation()
-    {
-    }
-    
     /// <summary>
     /// Plays the named animation once on track 0; nothing happens without a SkeletonAnimation.
     /// </summary>

@@ -30,7 +30,6 @@ namespace Spine
         readonly Dictionary<(int, string), SkinEntry> entries = new Dictionary<(int, string), SkinEntry>();
         public string Name { get; }
         public Skin(string name) { Name = name; }
-        public ICollection<SkinEntry> Attachments => entries.Values;
         public void SetAttachment(int slotIndex, string name, Attachment attachment) => entries[(slotIndex, name)] = new SkinEntry { SlotIndex = slotIndex, Name = name, Attachment = attachment };
         public Attachment GetAttachment(int slotIndex, string name) => name != null && entries.TryGetValue((slotIndex, name), out var e) ? e.Attachment : null;
         public void FindAttachmentsForSlot(int slotIndex, List<Attachment> attachments)

@@ -99,15 +99,15 @@ namespace PrileRel.Cybercity
             base.OnEnable();
             // Every type registered here needs a matching stop call in OnDisable. A missing one
             // leaves the asset subscribed after it is disabled.
-            EventRegister.MMEventStartListening<MMCharacterEvent>(this);
-            EventRegister.MMEventStartListening<CorgiEngineEvent>(this);
-            EventRegister.MMEventStartListening<MMStateChangeEvent<CharacterStates.MovementStates>>(this);
-            EventRegister.MMEventStartListening<MMStateChangeEvent<CharacterStates.CharacterConditions>>(this);
-            EventRegister.MMEventStartListening<PickableItemEvent>(this);
-            EventRegister.MMEventStartListening<CCEvent>(this);
-            EventRegister.MMEventStartListening<CCLevelEvent>(this);
-            EventRegister.MMEventStartListening<CCCameraEvent>(this);
-            EventRegister.MMEventStartListening<CCQuestEvent>(this);
+            this.MMEventStartListening<MMCharacterEvent>();
+            this.MMEventStartListening<CorgiEngineEvent>();
+            this.MMEventStartListening<MMStateChangeEvent<CharacterStates.MovementStates>>();
+            this.MMEventStartListening<MMStateChangeEvent<CharacterStates.CharacterConditions>>();
+            this.MMEventStartListening<PickableItemEvent>();
+            this.MMEventStartListening<CCEvent>();
+            this.MMEventStartListening<CCLevelEvent>();
+            this.MMEventStartListening<CCCameraEvent>();
+            this.MMEventStartListening<CCQuestEvent>();
         }
 
         /// <summary>
@@ -118,15 +118,15 @@ namespace PrileRel.Cybercity
             // This mirrors OnEnable: the same nine event types are unsubscribed, after the base
             // class's own cleanup.
             base.OnDisable();
-            EventRegister.MMEventStopListening<MMCharacterEvent>(this);
-            EventRegister.MMEventStopListening<CorgiEngineEvent>(this);
-            EventRegister.MMEventStopListening<MMStateChangeEvent<CharacterStates.MovementStates>>(this);
-            EventRegister.MMEventStopListening<MMStateChangeEvent<CharacterStates.CharacterConditions>>(this);
-            EventRegister.MMEventStopListening<PickableItemEvent>(this);
-            EventRegister.MMEventStopListening<CCEvent>(this);
-            EventRegister.MMEventStopListening<CCLevelEvent>(this);
-            EventRegister.MMEventStopListening<CCCameraEvent>(this);
-            EventRegister.MMEventStopListening<CCQuestEvent>(this);
+            this.MMEventStopListening<MMCharacterEvent>();
+            this.MMEventStopListening<CorgiEngineEvent>();
+            this.MMEventStopListening<MMStateChangeEvent<CharacterStates.MovementStates>>();
+            this.MMEventStopListening<MMStateChangeEvent<CharacterStates.CharacterConditions>>();
+            this.MMEventStopListening<PickableItemEvent>();
+            this.MMEventStopListening<CCEvent>();
+            this.MMEventStopListening<CCLevelEvent>();
+            this.MMEventStopListening<CCCameraEvent>();
+            this.MMEventStopListening<CCQuestEvent>();
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace PrileRel.Cybercity
             // a prefab, stays in the scene.
             if (_asterioType == AsterioType.Normal && _spawnZonePrefab != null)
             {
-                GameObject tmpObject = Instantiate(_spawnZonePrefab) as GameObject;
+                GameObject tmpObject = Instantiate(_spawnZonePrefab);
                 tmpObject.transform.position = transform.position;
                 // The zone appears first and the character is removed _destroyDelay seconds later,
                 // 2.5 seconds after death with the defaults.

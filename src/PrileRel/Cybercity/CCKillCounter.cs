@@ -32,8 +32,7 @@ namespace PrileRel.Cybercity
 
         public virtual void OnMMEvent(CCCharacterEvent ccCharacterEvent)
         {
-            CCCharacterEventType eventType = ccCharacterEvent.EventType;
-            switch (eventType)
+            switch (ccCharacterEvent.EventType)
             {
                 case CCCharacterEventType.Death:
                     CCAbstractEnemyCharacter character = ccCharacterEvent.Character.GetComponent<CCAbstractEnemyCharacter>();

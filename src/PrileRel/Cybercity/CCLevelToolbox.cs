@@ -57,7 +57,7 @@ namespace PrileRel.Cybercity
 				item = (T)Activator.CreateInstance (typeof(T), id);
 				dictionary.Add (id, item);
 			}
-			return (IGDEData)item;
+			return item;
 		}
 
 		#region Character related

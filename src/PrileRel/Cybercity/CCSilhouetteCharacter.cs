@@ -120,7 +120,6 @@ namespace PrileRel.Cybercity
 
             var slots = this._skeletonAnimator.skeletonDataAsset.GetSkeletonData(true).Slots;
             var defaultSkin = this._skeletonAnimator.skeletonDataAsset.GetSkeletonData(true).DefaultSkin;
-            var attachments = this._skeletonAnimator.skeletonDataAsset.GetSkeletonData(true).DefaultSkin.Attachments;
 
             foreach (var slot in slots)
             {
