@@ -4,6 +4,7 @@ using Sirenix.OdinInspector;
 using Sirenix.Serialization;
 using UnityEngine;
 using UnityEngine.Events;
+using PrileRel.Cybercity;
 
 public class CCCircuitFixerController : PrileRel.Cybercity.Minigame.CCAbstractMinigameController
 {
@@ -260,8 +261,8 @@ public class CCCircuitFixerController : PrileRel.Cybercity.Minigame.CCAbstractMi
 		startEvent.Invoke();
 		setInteractable(false);
 
-		PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_02_impulse_go", false);
-		fillingLoop = PrileRel.Cybercity.CCSoundManager.Instance.PlayLoopSoundFx("Audio/sfx_minigame_02_impulse_loop");
+		PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME2_CIRCUIT_GO, false);
+		fillingLoop = PrileRel.Cybercity.CCSoundManager.Instance.PlayLoopSoundFx(C.AUDIO_MINIGAME2_CIRCUIT_LOOP);
 		// Resets any pitch raised by a fast-forward in an earlier attempt.
 		fillingLoop.pitch = 1f;
 	}

@@ -151,7 +151,7 @@ public class CCCircuitFixerTile : SerializedMonoBehaviour
             RectTransform.localEulerAngles.y,
             RectTransform.localEulerAngles.z + rotateAngle)
         );
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_02_circuit_swap", false);
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME2_TILE_ROTATE, false);
     }
     public void RotateDone() {
         setAdjacentTraces();

@@ -157,11 +157,11 @@ public class CCCircuitFixerUIController : MonoBehaviour
         {
             if (succeeds)
             {
-                CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_01_success");
+                CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME_SUCCES);
             }
             else
             {
-                CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_01_gameover");
+                CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME_FAIL);
             }
         }
         panel.SetActive(show);
@@ -173,7 +173,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
     /// </summary>
     public void OnPlayButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
         if (showingEndPanel)
         {
@@ -202,7 +202,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
 
     public void OnRetryButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
         this.enabled = true;
         pause = false;
@@ -215,7 +215,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
 
     public void OnResetButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
         if (showingEndPanel)
         {
@@ -239,7 +239,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
     
     public void OnFastForwardButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
         if (pause)
         {
@@ -260,7 +260,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
     /// </summary>
     public void OnPauseButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
         if (playing)
         {
@@ -287,7 +287,7 @@ public class CCCircuitFixerUIController : MonoBehaviour
 
     public void OnBackButton()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_back");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_BACK);
 
         Controller.SendGameEndEvents();
     }

@@ -182,7 +182,7 @@ public class CCIPTrackerController : CCAbstractMinigameController
 
     public void ToggleSelected()
     {
-        CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_03_device_select");
+        CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME3_DEVICE_SELECT);
         
         // Nothing is judged until both groups have a selection.
         if (clientGroup.AnyTogglesOn() && serverGroup.AnyTogglesOn())

@@ -2,6 +2,7 @@ using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
 using PrileRel.Cybercity.Events;
+using PrileRel.Cybercity;
 
 public class CCIPTrackerUIController : MonoBehaviour
 {
@@ -160,14 +161,14 @@ public class CCIPTrackerUIController : MonoBehaviour
         // Retry is offered only after a failure.
         panelRetryButton.SetActive(!succeeds);
         if(show) {
-            PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(succeeds ? "Audio/sfx_minigame_01_success" : "Audio/sfx_minigame_01_gameover");
+            PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(succeeds ? C.AUDIO_MINIGAME_SUCCES : C.AUDIO_MINIGAME_FAIL);
         }
         panel.SetActive(show);
     }
 
     public void OnRetryButton()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
         enabled = true;
         pause = false;
         playing = false;
@@ -178,7 +179,7 @@ public class CCIPTrackerUIController : MonoBehaviour
 
     public void OnPauseButton()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
         // The pause button does nothing after time runs out or while the result panel is showing.
         if (playing)
         {
@@ -202,7 +203,7 @@ public class CCIPTrackerUIController : MonoBehaviour
 
     public void OnBackButton()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_back");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_BACK);
         // Leaving reports the result through the controller.
         Controller.SendGameEndEvents();
 

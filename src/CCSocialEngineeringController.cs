@@ -158,7 +158,7 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
         {
             return;
         }
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
         // With no toggle selected the loop does not run, so no attempt is spent.
         foreach (Toggle toggle in toggleGroup.ActiveToggles())
         {
@@ -170,7 +170,7 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
                 attempts--;
                 success = false;
                 wrongPasswordOverlay.SetActive(true);
-                PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_rz_warning_banner");
+                PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME4_WRONG_PSWD);
                 if (attempts <= 0)
                 {
                     // The 1.4 s delay lets the wrong-password overlay and warning sound play
@@ -185,13 +185,13 @@ public class CCSocialEngineeringController : PrileRel.Cybercity.Minigame.CCAbstr
 
     public void OnOpenNoteButton()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_data_access");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DATA_ACCESS);
         note.SetActive(true);
     }
 
     public void OnCloseNoteButton()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_data_access");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DATA_ACCESS);
         note.SetActive(false);
     }
 }

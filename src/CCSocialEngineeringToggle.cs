@@ -32,7 +32,7 @@ public class CCSocialEngineeringToggle : MonoBehaviour
     /// </summary>
     public void Toggle()
     {
-        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+        PrileRel.Cybercity.CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
         unselected.SetActive(!mToggle.isOn);
         selected.SetActive(mToggle.isOn);
     }

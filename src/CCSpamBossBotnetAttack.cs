@@ -2,6 +2,7 @@ using PrileRel.Cybercity.Events;
 using MoreMountains.Tools;
 using UnityEngine;
 using UnityEngine.Events;
+using PrileRel.Cybercity;
 
 public class CCSpamBossBotnetAttack : MonoBehaviour, MMEventListener<CCLevelEvent>
 {
@@ -9,7 +10,7 @@ public class CCSpamBossBotnetAttack : MonoBehaviour, MMEventListener<CCLevelEven
     [SerializeField] private string activateSpawnerEventName;
     [SerializeField] private string deactivateSpawnerEventName;
     [SerializeField] private PrileRel.Cybercity.CCArmoredHealth armoredHealth;
-    [SerializeField] private string objectTagName = "BossEnvironment";
+    [SerializeField] private string objectTagName = C.TAG_BOSS_ENVIRONMENT;
     
     private PrileRel.Cybercity.CCTimedSpawner timedSpawner;
     

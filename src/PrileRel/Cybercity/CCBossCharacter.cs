@@ -97,11 +97,11 @@ namespace PrileRel.Cybercity
             // a brain that has not started.
             if (GetComponent<AIBrain>().CurrentState != null)
             {
-                GetComponent<AIBrain>().TransitionToState("Idle");       
+                GetComponent<AIBrain>().TransitionToState(C.AI_STATE_IDLE);       
             }
 
             // The boss stays invisible for 0.4 seconds, then fades to full alpha over 0.8 seconds.
-            Invoke("StartAnimation", 0.4f);
+            Invoke("StartAnimation", C.TWEEN_ENEMY_FADEIN_DELAY);
         }
 
         private void InitAnimator()
@@ -113,7 +113,7 @@ namespace PrileRel.Cybercity
 
         private void StartAnimation()
         {
-            DOTween.ToAlpha(() => _color, x => _color = x, 1, 0.8f).SetEase(Ease.OutExpo)
+            DOTween.ToAlpha(() => _color, x => _color = x, 1, C.TWEEN_ENEMY_FADEIN_DURATION).SetEase(Ease.OutExpo)
                 .OnUpdate(() => OnColorUpdate())
                 .OnComplete(() => OnColorComplete());
         }

@@ -25,7 +25,7 @@ namespace PrileRel.Cybercity
             // Sets the interaction state and the animator bool the base interaction ability uses.
             // The string must match an animator parameter.
             this._interactionConditionType = CCCharacterStates.InteractionConditions.GivingItem;
-            this._animatorParameter = "GivingItem";
+            this._animatorParameter = C.ANIMATOR_PARAMETER_GIVING_ITEM;
         }
 	}
 }

@@ -73,10 +73,10 @@ namespace PrileRel.Cybercity
             // CurrentState is checked first so the brain is only reset to "Idle" once it has
             // states; that state name must exist on the brain.
             if (GetComponent<AIBrain>().CurrentState != null)
-                GetComponent<AIBrain>().TransitionToState("Idle");
+                GetComponent<AIBrain>().TransitionToState(C.AI_STATE_IDLE);
 
                 // The 0.4 second delay keeps the enemy fully transparent before the fade starts.
-                Invoke("StartAnimation", 0.4f);
+                Invoke("StartAnimation", C.TWEEN_ENEMY_FADEIN_DELAY);
 
         }
 
@@ -101,7 +101,7 @@ namespace PrileRel.Cybercity
         {
             // Fades alpha from 0 to 1 over 0.8 seconds; the tween only changes the cached color,
             // so OnUpdate must push it to the skeleton each frame.
-            DOTween.ToAlpha(() => this._color, x => _color = x, 1f, 0.8f).SetEase(Ease.OutExpo).OnUpdate(() =>
+            DOTween.ToAlpha(() => this._color, x => _color = x, 1f, C.TWEEN_ENEMY_FADEIN_DURATION).SetEase(Ease.OutExpo).OnUpdate(() =>
             {
                 this.OnColorUpdate();
             }).OnComplete(() =>

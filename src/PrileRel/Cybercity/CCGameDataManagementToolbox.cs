@@ -41,7 +41,7 @@ namespace PrileRel.Cybercity
 				}
 				Debug.Log ("GDE data initialized");
 			} else {
-				GDEDataManager.Init ("gde_data", false);
+				GDEDataManager.Init (C.GDE_DATA, false);
 				
 			}
 			Initialized = true;

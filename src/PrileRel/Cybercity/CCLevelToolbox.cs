@@ -74,7 +74,7 @@ namespace PrileRel.Cybercity
 		}
 
 		public string PlayerSexKey {
-			get { return "m";}
+			get { return C.PLAYER_SEX_M;}
 		}
 		#endregion
 		#region Weapons
@@ -176,14 +176,14 @@ namespace PrileRel.Cybercity
 
 		#region Player Kits
 		public GDEKitStaminaData GetKitStaminaData(int level) {
-			return GetKitStaminaData(GameUtils.GetKitGdeIdByLevel("ks", level));
+			return GetKitStaminaData(GameUtils.GetKitGdeIdByLevel(C.KIT_STAMINA_PREFIX, level));
 		}
 
 		public GDEKitStaminaData GetKitStaminaData(string id) {
 			return GetGDEData<GDEKitStaminaData>(id, _kitStaminaDict) as GDEKitStaminaData;
 		}
 		public GDEKitAttackData GetKitAttackData (int level) {
-			return GetKitAttackData (GameUtils.GetKitGdeIdByLevel ("ka", level));
+			return GetKitAttackData (GameUtils.GetKitGdeIdByLevel (C.KIT_ATTACK_PREFIX, level));
 		}
 
 		public GDEKitAttackData GetKitAttackData (string id) {
@@ -191,7 +191,7 @@ namespace PrileRel.Cybercity
 		}
 
 		public GDEKitDefenseData GetKitDefenseData (int level) {
-			return GetKitDefenseData (GameUtils.GetKitGdeIdByLevel ("kd", level));
+			return GetKitDefenseData (GameUtils.GetKitGdeIdByLevel (C.KIT_DEFENSE_PREFIX, level));
 		}
 
 		public GDEKitDefenseData GetKitDefenseData (string id) {
@@ -199,7 +199,7 @@ namespace PrileRel.Cybercity
 		}
 
 		public GDEKitTechData GetKitTechData (int level) {
-			return GetKitTechData (GameUtils.GetKitGdeIdByLevel ("kt", level));
+			return GetKitTechData (GameUtils.GetKitGdeIdByLevel (C.KIT_TECH_PREFIX, level));
 		}
 
 		public GDEKitTechData GetKitTechData (string id) {

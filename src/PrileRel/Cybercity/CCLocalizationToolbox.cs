@@ -12,16 +12,16 @@ namespace PrileRel.Cybercity {
 		public CCLocalizationToolbox() : base() {
 		}
 		public string GetAllyTitle(string id) {
-			return GetTitle("Allies/" + id);
+			return GetTitle(C.LOC_ALLIES_PATH + id);
 		}
 		public string GetAllyDescr(string id) {
-			return GetDescription("Allies/" + id);
+			return GetDescription(C.LOC_ALLIES_PATH + id);
 		}
 		public string GetBossTitle(string id) {
-			return GetTitle("Bosses/" + id);
+			return GetTitle(C.LOC_BOSSES_PATH + id);
 		}
 		public string GetBossDescr(string id) {
-			return GetDescription("Bosses/" + id);
+			return GetDescription(C.LOC_BOSSES_PATH + id);
 		}
 
 		protected override void Awake() {
@@ -29,13 +29,13 @@ namespace PrileRel.Cybercity {
 			this.gameObject.name = "CCLocalizationToolbox";
 		}
 		private string GetTitle(string path) {
-			return ((LocalizedString)(path + ".title")).ToString();
+			return ((LocalizedString)(path + C.LOC_TITLE_SUFFIX)).ToString();
 		}
 		private string GetDescription(string path) {
-			return ((LocalizedString)(path + ".descr")).ToString();
+			return ((LocalizedString)(path + C.LOC_DESCR_SUFFIX)).ToString();
 		}
 		public string GetGeneric(string key) {
-			return ((LocalizedString)("Generic/" + key)).ToString();
+			return ((LocalizedString)(C.LOC_GENERIC_PATH + key)).ToString();
 		}
 		public string GetDialogPathCurrentLanguage() {
 			string ci = LocalizationManager.CurrentLanguageCode;
@@ -48,57 +48,57 @@ namespace PrileRel.Cybercity {
 			return "en-EN";
 		}
 		public string GetCyberbookTermTitle(string id) {
-			return GetTitle("CyberbookTerms/" + id);
+			return GetTitle(C.LOC_CYBERBOOK_TERMS_PATH + id);
 		}
 		public string GetCyberbookTermDescr(string id) {
-			return GetDescription("CyberbookTerms/" + id);
+			return GetDescription(C.LOC_CYBERBOOK_TERMS_PATH + id);
 		}
 		public TextAsset GetDialogue(string id) {
 			var basePath = GetDialogPathCurrentLanguage();
-			var path = "Dialogues/" + basePath + "/" + id;
+			var path = C.INK_DIALOGUES_PATH + basePath + "/" + id;
 			return Resources.Load<TextAsset>(path);
 		}
 		public string GetEnemyTitle(string id) {
-			return GetTitle("Enemies/" + id);
+			return GetTitle(C.LOC_ENEMIES_PATH + id);
 		}
 		public string GetEnemyDescr(string id) {
-			return GetDescription("Enemies/" + id);
+			return GetDescription(C.LOC_ENEMIES_PATH + id);
 		}
 		public string GetFirmwareTitle(string id) {
-			return GetTitle("Firmware/" + id);
+			return GetTitle(C.LOC_FIRMWARE_PATH + id);
 		}
 		public string GetFirmwareDescr(string id) {
-			return GetDescription("Firmware/" + id);
+			return GetDescription(C.LOC_FIRMWARE_PATH + id);
 		}
 		public string GetItemTitle(string id) {
-			return GetTitle("Items/" + id);
+			return GetTitle(C.LOC_ITEMS_PATH + id);
 		}
 		public string GetItemDescr(string id) {
-			return GetDescription("Items/" + id);
+			return GetDescription(C.LOC_ITEMS_PATH + id);
 		}
 		public string GetLevelTitle(string id) {
-			return GetTitle("Levels/" + id);
+			return GetTitle(C.LOC_LEVELS_PATH + id);
 		}
 		public string GetLevelDescr(string id) {
-			return GetDescription("Levels/" + id);
+			return GetDescription(C.LOC_LEVELS_PATH + id);
 		}
 		public string GetQuestTitle(string id) {
-			return GetTitle("Quests/" + id);
+			return GetTitle(C.LOC_QUESTS_PATH + id);
 		}
 		public string GetQuestDescr(string id) {
-			return GetDescription("Quests/" + id);
+			return GetDescription(C.LOC_QUESTS_PATH + id);
 		}
 		public string GetRuleTitle(string id) {
-			return GetTitle("Rules/" + id);
+			return GetTitle(C.LOC_RULES_PATH + id);
 		}
 		public string GetRuleDescr(string id) {
-			return GetDescription("Rules/" + id);
+			return GetDescription(C.LOC_RULES_PATH + id);
 		}
 		public string GetWeaponTitle(string id) {
-			return GetTitle("Weapons/" + id);
+			return GetTitle(C.LOC_WEAPONS_PATH + id);
 		}
 		public string GeteaponDescr(string id) {
-			return GetDescription("Weapons/" + id);
+			return GetDescription(C.LOC_WEAPONS_PATH + id);
 		}
 	}
 }

@@ -27,8 +27,8 @@ namespace PrileRel.Cybercity
 
             // These are layer indices, not bitmasks, so they are compared straight to
             // GameObject.layer.
-            var platformsLayer = LayerMask.NameToLayer("Platforms");
-            var oneWayPlatformsLayer = LayerMask.NameToLayer("OneWayPlatforms");
+            var platformsLayer = LayerMask.NameToLayer(C.LAYER_PLATFORMS);
+            var oneWayPlatformsLayer = LayerMask.NameToLayer(C.LAYER_ONE_WAY_PLATFORMS);
 
             if (collision.gameObject.layer != platformsLayer && collision.gameObject.layer != oneWayPlatformsLayer)
                 return;

@@ -39,13 +39,13 @@ namespace PrileRel.Cybercity
 			switch (MoreMountains.Tools.PersistentSingleton<CCLevelToolbox>.Instance.GetQuestData(idQuest).category)
 			{
 					
-				case "Tutorial":
+				case C.QUEST_CAT_TUTORIAL:
 					this.SetQuestImage(spriteQuestTutorial);
 					break;
-				case "Storyline":
+				case C.QUEST_CAT_STORYLINE:
 					this.SetQuestImage(spriteQuestStory);
 					break;
-				case "Optional":
+				case C.QUEST_CAT_OPTIONAL:
 					this.SetQuestImage(spriteQuestOptional);
 					break;
 			}

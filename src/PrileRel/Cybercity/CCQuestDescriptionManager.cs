@@ -39,8 +39,8 @@ namespace PrileRel.Cybercity
 				if (id == questId)
 				{
 					//division here for category optional
-					if(PersistentSingleton<CCLevelToolbox>.Instance.GetQuestData(questId).category.ToLower() == "Optional".ToLower()
-					   && PersistentSingleton<CCLevelToolbox>.Instance.GetQuestData(questId).objective.ToLower() == "Minigame".ToLower())
+					if(PersistentSingleton<CCLevelToolbox>.Instance.GetQuestData(questId).category.ToLower() == C.QUEST_CAT_OPTIONAL.ToLower()
+					   && PersistentSingleton<CCLevelToolbox>.Instance.GetQuestData(questId).objective.ToLower() == C.QUEST_OBJ_MINIGAME.ToLower())
 					{
 						// Optional minigame quests never get a box. The comparison ignores case.
 						return;

@@ -5,7 +5,7 @@ namespace PrileRel.Cybercity
     [Serializable]
     public class CharacterPersistentData
     {
-		public string id = "Diana";
+		public string id = C.PLAYER_F_NAME;
 
         public CharacterPersistentData()
 	    {

@@ -82,7 +82,7 @@ namespace PrileRel.Cybercity
             item.GetComponent<Button>().onClick.AddListener(() =>
             {
                 this.selectItemList(item);
-                CCSoundManager.Instance.PlaySoundFx("Audio/sfx_data_access", false);
+                CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DATA_ACCESS, false);
             });
 
             item.SetActive(true);

@@ -103,7 +103,7 @@ namespace PrileRel.Cybercity
 							// when nothing accepts it.
 							transform.position = startPosition;
 
-							CCSoundManager.Instance.PlaySoundFx("Audio/sfx_inventory_drop_good", false);
+							CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DROP_OK, false);
 
 							return;
 						}
@@ -111,7 +111,7 @@ namespace PrileRel.Cybercity
 						{
 							MMEventManager.TriggerEvent(new CCDragAndDropMessageEvent(CCDragAndDropMessageType.DropError));
 
-							CCSoundManager.Instance.PlaySoundFx("Audio/sfx_inventory_drop_wrong", false);
+							CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DROP_KO, false);
 						}
 					}
 				}
@@ -121,7 +121,7 @@ namespace PrileRel.Cybercity
 			// Also sent after error messages if no target accepted the item.
 			MMEventManager.TriggerEvent(new CCDragAndDropMessageEvent(CCDragAndDropMessageType.NoDrop));
 
-			transform.DOMove(startPosition, 0.2f);
+			transform.DOMove(startPosition, C.TWEEN_DROP_FAIL_DURATION);
 			itemBeginDragged = null;
 		}
 	}

@@ -449,7 +449,7 @@ namespace PrileRel.Cybercity
             switch (ccDragEvent.EventType)
             {
                 case CCDragEventType.BeginDrag:
-                    CCSoundManager.Instance.PlaySoundFx("Audio/sfx_inventory_pick", false);
+                    CCSoundManager.Instance.PlaySoundFx(C.AUDIO_DRAG_STARTS, false);
                     // The count is hidden while its icon is dragged and shown again on EndDrag.
                     _quantityText.gameObject.SetActive(false);
                     break;

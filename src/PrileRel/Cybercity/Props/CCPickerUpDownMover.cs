@@ -10,12 +10,12 @@ namespace PrileRel.Cybercity.Props
         protected bool _generateParticles = true;
 
         [SerializeField]
-        protected float _movementDuration = 1f;
+        protected float _movementDuration = C.TWEEN_PICKER_UP_DOWN_DURATION;
 
         private void Start()
         {
             // Bobs 0.4 units above the starting world y, forever.
-            float yUndularMovement = transform.position.y + 0.4f;
+            float yUndularMovement = transform.position.y + C.TWEEN_PICKER_UP_DOWN_MOVE_Y;
             transform.DOMoveY(yUndularMovement, _movementDuration)
                 .SetEase(Ease.InOutQuad)
                 .SetLoops(-1, LoopType.Yoyo);
@@ -24,7 +24,7 @@ namespace PrileRel.Cybercity.Props
             {
                 // The prefab must be at Resources/Items/CCItemPickerParticles, otherwise
                 // Instantiate gets null.
-                var pickerParticles = Resources.Load<GameObject>("Items/CCItemPickerParticles");
+                var pickerParticles = Resources.Load<GameObject>(C.PREFAB_ITEM_PICKER_PARTICLES);
                 var pickerParticlesInstance = Instantiate<GameObject>(pickerParticles);
                 pickerParticlesInstance.transform.SetParent(transform);
                 pickerParticlesInstance.transform.localPosition = Vector3.zero;

@@ -19,7 +19,7 @@ namespace PrileRel.Cybercity.UI
 
         public void ButtonBackToCharacterLineupPressed()
         {
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_back", false);
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_BACK, false);
             this.canvasSelect.SetActive(false);
             this.canvasLineup.SetActive(true);
         }
@@ -30,7 +30,7 @@ namespace PrileRel.Cybercity.UI
         /// </summary>
         public void CharacterSelectedFromLineup(int characterIndex)
         {
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select", false);
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT, false);
 
             foreach (GameObject obj in spineCharacters)
             {

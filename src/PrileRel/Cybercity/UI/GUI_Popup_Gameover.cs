@@ -57,7 +57,7 @@ namespace PrileRel.Cybercity.UI
         public void ButtonPressedHome()
         {
             GameManager.Instance.UnPause(PauseMethods.PauseMenu);
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select", false);
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT, false);
             // The GUI manager object is destroyed before the scene load.
             Destroy(CCGUIManager.Instance.gameObject);
 
@@ -87,7 +87,7 @@ namespace PrileRel.Cybercity.UI
         public void ButtonPressedTryAgain()
         {
             GameManager.Instance.UnPause(PauseMethods.PauseMenu);
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select", false);
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT, false);
             Destroy(CCGUIManager.Instance.gameObject);
 
             // Reloads the current level by using its id as the scene name.

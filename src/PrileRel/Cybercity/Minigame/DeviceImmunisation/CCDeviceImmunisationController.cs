@@ -148,7 +148,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		private void OnInfectionRemoved()
 		{
-			CCSoundManager.Instance.PlaySoundFx("Audio/sfx_minigame_01_tap");
+			CCSoundManager.Instance.PlaySoundFx(C.AUDIO_MINIGAME1_TAP);
 			CleansedInfections++;
 		}
 
@@ -208,7 +208,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 				MinigameResume();
 				if(fallingLoop == null || !fallingLoop.isPlaying)
 				{
-					fallingLoop = CCSoundManager.Instance.PlayLoopSoundFx("Audio/sfx_minigame_01_icons_falling_loop");
+					fallingLoop = CCSoundManager.Instance.PlayLoopSoundFx(C.AUDIO_MINIGAME1_FALLING);
 				}
             }
 		}

@@ -118,7 +118,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 			panelScore.text = Controller.Score.ToString() + scoreSuffix;
 			panelCCButton.SetActive(true);
 			panelRetryButton.SetActive(!succeeds);
-			CCSoundManager.Instance.PlaySoundFx(succeeds ? "Audio/sfx_minigame_01_success" : "Audio/sfx_minigame_01_gameover");
+			CCSoundManager.Instance.PlaySoundFx(succeeds ? C.AUDIO_MINIGAME_SUCCES : C.AUDIO_MINIGAME_FAIL);
 			panel.SetActive(true);
 		}
 
@@ -180,7 +180,7 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		public void OnPauseButton()
         {
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
             if (showingEndPanel)
 			{
@@ -191,14 +191,14 @@ namespace PrileRel.Cybercity.Minigame.DeviceImmunisation
 
 		public void OnBackButton()
         {
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_back");
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_BACK);
 
 			Controller.SendGameEndEvents();
         }
 
 		public void OnRetryButton()
         {
-            CCSoundManager.Instance.PlaySoundFx("Audio/sfx_button_select");
+            CCSoundManager.Instance.PlaySoundFx(C.AUDIO_BUTTON_SELECT);
 
             showingEndPanel = false;
             Controller.Restart();
